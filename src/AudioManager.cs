@@ -85,7 +85,7 @@ public class AudioManager : Persistant
 	public IEnumerator checkAlteratorSourceNeed()
 	{
 		yield return new WaitForSeconds(0.02f);
-		if (GlobalVariables.levelManager.objects[(int)eElementsType.Alterator].CurrentScore <= 0)
+		if (GlobalVariables.levelManager.objects[(int)eElemType.Alterator].CurrentScore <= 0)
 		{
 			GlobalVariables.audioManager.AlteratorSource.Stop();
 		}

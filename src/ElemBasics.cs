@@ -199,7 +199,7 @@ public class ElemBasics : MonoBehaviour
             if (m_bCurrentlyHit != value)
             { //Si changement d'état
                 m_bCurrentlyHit = value;
-                GlobalVariables.eventManager.setConditionScore(eEventConditionType.TOUCHE, Tool.boolToInt(value), new List<int> { Id });
+                GlobalVariables.eventManager.setConditionScore(eEventConditionType.Hit, Tool.boolToInt(value), new List<int> { Id });
             }
         }
     }
@@ -604,7 +604,7 @@ public class ElemBasics : MonoBehaviour
         // Requires LinkedSquare to be set; a piece picked up off the grid would fail here.
         eColor color = LinkedSquare.m_oColor;
 
-        if (color != eColor.COLORLESS)
+        if (color != eColor.grey)
         { //S'il était sur un carré coloré
             GlobalVariables.eventManager.addConditionScore(eEventConditionType.COLORELEM, -1, new List<int> { (int)Type });
 
@@ -668,7 +668,7 @@ public class ElemBasics : MonoBehaviour
                 LevelManager.ComputeRays(r);
 
         GlobalVariables.audioManager.playSound(eSoundsType.ReleaseElement, GlobalVariables.inputManager.audio);
-        if (color != eColor.COLORLESS)
+        if (color != eColor.grey)
         { //S'il est sur un carré colore
             GlobalVariables.eventManager.addConditionScore(eEventConditionType.COLORELEM, 1, new List<int> { (int)Type });
 
@@ -943,7 +943,7 @@ public class ElemBasics : MonoBehaviour
         {
             eColor color = LinkedSquare.m_oColor;
 
-            if (color != eColor.COLORLESS)
+            if (color != eColor.grey)
             {
                 GlobalVariables.eventManager.addConditionScore(eEventConditionType.COLORELEM, 1, new List<int> { (int)Type });
             }

@@ -197,7 +197,7 @@ public class FeedbackManager : MonoBehaviour {
         if (_activate)
         {
             // change texture
-            _square.GetComponent<MeshFilter>().mesh.uv = SqNeutral.AtlasUVs[(int)eSqUV.eall];
+            _square.GetComponent<MeshFilter>().mesh.uv = SqNeutral.AtlasUVs[(int)eColor.grey];
 
             if (findSq != -1)
             {
@@ -215,7 +215,7 @@ public class FeedbackManager : MonoBehaviour {
         else
         {
             // change texture
-            _square.GetComponent<MeshFilter>().mesh.uv = SqNeutral.AtlasUVs[(int)eSqUV.ewest];
+            _square.GetComponent<MeshFilter>().mesh.uv = SqNeutral.AtlasUVs[(int)eColor.neutral];
 
             if (findSq == -1)
             {

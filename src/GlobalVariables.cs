@@ -54,7 +54,7 @@ public class GlobalVariables : Persistant
 		ScoreColorValues.Add( (int)eColor.blue,			155 );
 		ScoreColorValues.Add( (int)eColor.yellow,		255 );
 		ScoreColorValues.Add( (int)eColor.red,			305 );
-		ScoreColorValues.Add( (int)eColor.purple,		415 );		
+		ScoreColorValues.Add( (int)eColor.multicolor,		415 );		
 		
 		ScoreElemValues = new Dictionary<int, int>();
 		ScoreElemValues.Add( (int)eElemType.In,			100 );

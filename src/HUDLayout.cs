@@ -1,15 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Only Fixed is used by default; display does nothing yet.
-/// </summary>
-public enum eLayoutType
-{
-    Fixed,
-    Column,
-    Line,
-};
-
 public class HUDLayout
 {
     private eLayoutType m_eType;

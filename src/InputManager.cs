@@ -110,7 +110,7 @@ public class InputManager : Persistant
 
     // On Android, mouse emulation needs at least one active touch. Without this check, a stale
     // mouse position would drive the board.
-    if ((Plateformes)GameManager.Platform == Plateformes.Android)
+    if (GameManager.Platform == ePlatformCategoryType.Mobile)
     {
       if(Input.touchCount > 0)
         onMouseInput();

@@ -454,7 +454,7 @@ public class LevelManager : MonoBehaviour
     {
       if (iterType != eElemType.Dampener && iterType != eElemType.Hole && iterType != eElemType.SplitMirror)
       {
-        Condition condition = new Condition(eEventConditionType.Puzzlet, 0, 0, new List<int>() { (int)iterType });
+        Condition condition = new Condition(eEventConditionType.ScoreObject, 0, 0, new List<int>() { (int)iterType });
         oFirstRay.ConditionList.Add(condition);
         objects.Add(condition);
       }
@@ -462,9 +462,9 @@ public class LevelManager : MonoBehaviour
 
     foreach (eColor iterColor in Enum.GetValues(typeof(eColor)))
     {
-      if (iterColor != eColor.White)
+      if (iterColor != eColor.white)
       {
-        Condition condition = new Condition(eEventConditionType.Color, 0, 0, new List<int>() { (int)iterColor });
+        Condition condition = new Condition(eEventConditionType.ScoreColor, 0, 0, new List<int>() { (int)iterColor });
         oFirstRay.ConditionList.Add(condition);
         colors.Add(condition);
       }
@@ -472,13 +472,13 @@ public class LevelManager : MonoBehaviour
 
     foreach (eColor iterColor in Enum.GetValues(typeof(eColor)))
     {
-      if (iterColor != eColor.White)
+      if (iterColor != eColor.white)
       {
-        Condition condition = new Condition(eEventConditionType.LaserCount, 0, 0, new List<int>() { (int)iterColor });
+        Condition condition = new Condition(eEventConditionType.ScoreCrossing, 0, 0, new List<int>() { (int)iterColor });
         oFirstRay.ConditionList.Add(condition);
         // The Mixed colour count scores as multi-crossing. Other colours score as single
         // crossings.
-        if (iterColor != eColor.Mixed)
+        if (iterColor != eColor.multicolor)
         {
           crossings.Add(condition);
         }

@@ -359,7 +359,7 @@ public class SqNeutral : MonoBehaviour
             {
                 // The crossing score that was counted for the current colour is taken back before
                 // colouring again.
-                GlobalVariables.eventManager.addConditionScore(eEventConditionType.ColoredBlockCrossing, -1, new List<int> { (int)m_oColor });
+                GlobalVariables.eventManager.addConditionScore(eEventConditionType.ScoreCrossing, -1, new List<int> { (int)m_oColor });
             }
             ColorSquareWithCrossingRays();
         }
@@ -412,14 +412,14 @@ public class SqNeutral : MonoBehaviour
             {
                 if (_col != m_oColor)
                 {
-                    GlobalVariables.eventManager.addConditionScore(eEventConditionType.ColoredBlockCrossing, -1, new List<int> { (int)m_oColor });
-                    GlobalVariables.eventManager.addConditionScore(eEventConditionType.ColoredBlockCrossing, 1, new List<int> { (int)_col });
+                    GlobalVariables.eventManager.addConditionScore(eEventConditionType.ScoreCrossing, -1, new List<int> { (int)m_oColor });
+                    GlobalVariables.eventManager.addConditionScore(eEventConditionType.ScoreCrossing, 1, new List<int> { (int)_col });
                     GlobalVariables.feedbackManager.setScoreFeedback(transform.position, "" + GlobalVariables.ScoreMultiCrossValue);
                 }
             }
             else
             {
-                GlobalVariables.eventManager.addConditionScore(eEventConditionType.ColoredBlockCrossing, 1, new List<int> { (int)_col });
+                GlobalVariables.eventManager.addConditionScore(eEventConditionType.ScoreCrossing, 1, new List<int> { (int)_col });
                 if (_col == eColor.multicolor)
                 {
                     GlobalVariables.feedbackManager.setScoreFeedback(transform.position, "" + GlobalVariables.ScoreMultiCrossValue);
@@ -477,12 +477,12 @@ public class SqNeutral : MonoBehaviour
         {
             if (_lastColor != eColor.grey)
             {
-                GlobalVariables.eventManager.addConditionScore(eEventConditionType.ColoredBlock, -1, new List<int> { (int)_lastColor });
+                GlobalVariables.eventManager.addConditionScore(eEventConditionType.ScoreColor, -1, new List<int> { (int)_lastColor });
             }
 
             if (_color != eColor.grey)
             {
-                GlobalVariables.eventManager.addConditionScore(eEventConditionType.ColoredBlock, 1, new List<int> { (int)_color });
+                GlobalVariables.eventManager.addConditionScore(eEventConditionType.ScoreColor, 1, new List<int> { (int)_color });
             }
         }
         if (Elem != null)
@@ -491,10 +491,10 @@ public class SqNeutral : MonoBehaviour
             // undoes it below.
             if (_lastColor == eColor.grey)
             {
-                GlobalVariables.eventManager.addConditionScore(eEventConditionType.Deflector, 1, new List<int> { (int)Elem.Type });
+                GlobalVariables.eventManager.addConditionScore(eEventConditionType.ScoreObject, 1, new List<int> { (int)Elem.Type });
                 if (Elem.Type == eElemType.Target)
                 {
-                    GlobalVariables.eventManager.addConditionScore(eEventConditionType.ColoredTarget, 1, new List<int> { Elem.Id });
+                    GlobalVariables.eventManager.addConditionScore(eEventConditionType.Target, 1, new List<int> { Elem.Id });
                     if (GlobalVariables.ScoreColorValues.ContainsKey((int)_color))
                     {
                         GlobalVariables.feedbackManager.setScoreFeedback(Elem.transform.position, "" + GlobalVariables.ScoreColorValues[(int)_color], 0.15f);
@@ -502,7 +502,7 @@ public class SqNeutral : MonoBehaviour
                 }//Add condition count for the colored trigger
                 else if (Elem.Type == eElemType.Trigger)
                 {
-                    GlobalVariables.eventManager.addConditionScore(eEventConditionType.ColoredTrigger, 1, new List<int> { Elem.Id });
+                    GlobalVariables.eventManager.addConditionScore(eEventConditionType.Trigger, 1, new List<int> { Elem.Id });
                     if (GlobalVariables.ScoreColorValues.ContainsKey((int)_color))
                     {
                         // The feedback reads ScoreElemValues for Trigger without checking the key,
@@ -520,15 +520,15 @@ public class SqNeutral : MonoBehaviour
             }
             if (_color == eColor.grey)
             {
-                GlobalVariables.eventManager.addConditionScore(eEventConditionType.Deflector, -1, new List<int> { (int)Elem.Type });
+                GlobalVariables.eventManager.addConditionScore(eEventConditionType.ScoreObject, -1, new List<int> { (int)Elem.Type });
                 if (Elem.Type == eElemType.Target)
                 {
-                    GlobalVariables.eventManager.addConditionScore(eEventConditionType.ColoredTarget, -1, new List<int> { Elem.Id });
+                    GlobalVariables.eventManager.addConditionScore(eEventConditionType.Target, -1, new List<int> { Elem.Id });
                     ((ElemTarget)Elem).TexState.On = false;
                 }
                 else if (Elem.Type == eElemType.Trigger)
                 {
-                    GlobalVariables.eventManager.addConditionScore(eEventConditionType.DyingTrigger, 1, new List<int> { Elem.Id });
+                    GlobalVariables.eventManager.addConditionScore(eEventConditionType.TriggerOff, 1, new List<int> { Elem.Id });
                     ((ElemTrigger)Elem).TexState.On = false;
                 }
             }

@@ -10,5 +10,6 @@ public enum eColor
 	red,
 	yellow,
 	blue,
-	multicolor
+	multicolor,
+	neutral
 }

@@ -16,5 +16,16 @@ public enum eElemType
 	Alterator, //8
 	Splitter45, //9
 	Splitter90, //10
-	Trigger // 11
+	Trigger, // 11
+	In,
+	Refraction,
+	Alea,
+	MirrorBall,
+	MirrorSword,
+	Color,
+	ElevatorAscend,
+	ElevatorDescend,
+	Dampener,
+	Hole,
+	SplitMirror
 }

@@ -13,5 +13,7 @@ public enum eEventConditionType
 	ScoreCrossing, ////7
 	ScoreWall, ////8
 	Victory, ////9
-	TriggerOff ////10
+	TriggerOff, ////10
+	COLORELEM,
+	SPLITTRAY
 };

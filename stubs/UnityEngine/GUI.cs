@@ -1,0 +1,296 @@
+// Part of the stand-in for the Unity engine: the immediate-mode GUI. Controls are hit-tested against the frame's
+// mouse event in their own space (through GUI.matrix, less the open groups and windows) and recorded for `screen`.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+
+namespace UnityEngine
+{
+	public enum EventType { MouseDown, MouseUp, MouseMove, MouseDrag, KeyDown, KeyUp, ScrollWheel, Repaint, Layout, Ignore, Used }
+	public enum FocusType { Native, Keyboard, Passive }
+	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+	public enum ImagePosition { ImageLeft, ImageAbove, ImageOnly, TextOnly }
+	public enum TextClipping { Overflow, Clip }
+
+	public class Event
+	{
+		static Event s_Current = new Event();
+		public static Event current { get { return s_Current; } }
+		public EventType type { get { return GUI.s_Used ? EventType.Used : GUI.s_MouseEvent; } }
+		public EventType GetTypeForControl(int controlID) { return type; }
+		public Vector2 mousePosition { get { return GUI.LocalMouse(); } }
+		public void Use() { GUI.s_Used = true; }
+	}
+
+	public class GUIStyleState
+	{
+		public Texture2D background;
+		public Color textColor = Color.black;
+	}
+
+	public class GUIStyle
+	{
+		public string name = "";
+		public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState(), focused = new GUIStyleState();
+		public GUIStyleState onNormal = new GUIStyleState(), onHover = new GUIStyleState(), onActive = new GUIStyleState(), onFocused = new GUIStyleState();
+		public RectOffset border = new RectOffset(), padding = new RectOffset(), margin = new RectOffset(), overflow = new RectOffset();
+		public Font font;
+		public int fontSize;
+		public FontStyle fontStyle;
+		public TextAnchor alignment;
+		public bool wordWrap, richText, stretchWidth, stretchHeight;
+		public TextClipping clipping;
+		public ImagePosition imagePosition;
+		public Vector2 contentOffset;
+		public float fixedWidth, fixedHeight;
+
+		public GUIStyle() { }
+		public GUIStyle(GUIStyle other)
+		{
+			name = other.name;
+			normal = Copy(other.normal); hover = Copy(other.hover); active = Copy(other.active); focused = Copy(other.focused);
+			onNormal = Copy(other.onNormal); onHover = Copy(other.onHover); onActive = Copy(other.onActive); onFocused = Copy(other.onFocused);
+			border = other.border; padding = other.padding; margin = other.margin; overflow = other.overflow;
+			font = other.font; fontSize = other.fontSize; fontStyle = other.fontStyle; alignment = other.alignment;
+			wordWrap = other.wordWrap; richText = other.richText; stretchWidth = other.stretchWidth; stretchHeight = other.stretchHeight;
+			clipping = other.clipping; imagePosition = other.imagePosition; contentOffset = other.contentOffset;
+			fixedWidth = other.fixedWidth; fixedHeight = other.fixedHeight;
+		}
+		static GUIStyleState Copy(GUIStyleState s) { return new GUIStyleState { background = s.background, textColor = s.textColor }; }
+		public static GUIStyle none { get { return new GUIStyle(); } }
+		public static implicit operator GUIStyle(string name) { return new GUIStyle { name = name }; }
+	}
+
+	public class GUIContent
+	{
+		public string text = "";
+		public Texture image;
+		public string tooltip = "";
+		public GUIContent() { }
+		public GUIContent(string text) { this.text = text; }
+		public GUIContent(Texture image) { this.image = image; }
+		public GUIContent(string text, Texture image) { this.text = text; this.image = image; }
+		public GUIContent(GUIContent src) { text = src.text; image = src.image; tooltip = src.tooltip; }
+		public static GUIContent none { get { return new GUIContent(); } }
+	}
+
+	public class GUILayoutOption { }
+
+	public static class GUI
+	{
+		public delegate void WindowFunction(int id);
+
+		public static Color color = Color.white, backgroundColor = Color.white, contentColor = Color.white;
+		public static bool enabled = true;
+		public static int depth;
+		public static Matrix4x4 matrix = Matrix4x4.identity;
+
+		internal static EventType s_MouseEvent = EventType.Repaint;
+		internal static bool s_Used;
+		static List<Vector2> s_Offsets = new List<Vector2>();
+		static List<string> s_Drawn = new List<string>(), s_Last = new List<string>();
+		static int s_TextFieldIndex, s_Focused = -1;
+		static string s_Typed;
+
+		/// <summary>What the last frame drew, a line each.</summary>
+		public static IList<string> Drawn { get { return s_Last; } }
+		/// <summary>The focused text field takes this text on the next frame.</summary>
+		public static void Type(string text) { s_Typed = text; }
+
+		internal static void BeginFrame()
+		{
+			color = Color.white;
+			enabled = true;
+			matrix = Matrix4x4.identity;
+			s_Used = false;
+			s_Offsets.Clear();
+			s_TextFieldIndex = 0;
+			s_Last = s_Drawn;
+			s_Drawn = new List<string>();
+		}
+
+		internal static void EndFrame()
+		{
+			s_Last = s_Drawn;
+		}
+
+		static Vector2 Offset
+		{
+			get
+			{
+				Vector2 o = Vector2.zero;
+				foreach (Vector2 v in s_Offsets) o = o + v;
+				return o;
+			}
+		}
+
+		internal static Vector2 LocalMouse()
+		{
+			Vector3 p = matrix.inverse.MultiplyPoint3x4(new Vector3(Input.mousePosition.x, Screen.height - Input.mousePosition.y, 0));
+			return new Vector2(p.x, p.y) - Offset;
+		}
+
+		static Rect ScreenRect(Rect r)
+		{
+			Vector2 o = Offset;
+			float x0 = float.MaxValue, y0 = float.MaxValue, x1 = float.MinValue, y1 = float.MinValue;
+			foreach (Vector2 c in new[] { new Vector2(r.xMin, r.yMin), new Vector2(r.xMax, r.yMin), new Vector2(r.xMin, r.yMax), new Vector2(r.xMax, r.yMax) })
+			{
+				Vector3 p = matrix.MultiplyPoint3x4(new Vector3(c.x + o.x, c.y + o.y, 0));
+				x0 = Math.Min(x0, p.x); y0 = Math.Min(y0, p.y); x1 = Math.Max(x1, p.x); y1 = Math.Max(y1, p.y);
+			}
+			return new Rect(Mathf.Round(x0), Mathf.Round(y0), Mathf.Round(x1 - x0), Mathf.Round(y1 - y0));
+		}
+
+		static void Record(string kind, Rect r, string text, Texture tex)
+		{
+			string line = new string(' ', 2 * s_Offsets.Count) + kind + " " + ScreenRect(r);
+			if (!string.IsNullOrEmpty(text)) line += " \"" + text + "\"";
+			if (tex != null) line += " [" + tex.name + "]";
+			if (!enabled) line += " disabled";
+			s_Drawn.Add(line);
+		}
+
+		static Texture Picture(GUIContent c, GUIStyle s, bool on)
+		{
+			if (c != null && c.image != null) return c.image;
+			if (s == null) return null;
+			return on && s.onNormal.background != null ? s.onNormal.background : s.normal.background;
+		}
+
+		// True when this frame's mouse event is of the type and falls inside the rect, for an enabled control.
+		static bool Hit(Rect r, EventType type)
+		{
+			if (!enabled || s_Used || s_MouseEvent != type) return false;
+			return r.Contains(LocalMouse());
+		}
+
+		public static void Label(Rect r, string text) { Label(r, new GUIContent(text), null); }
+		public static void Label(Rect r, string text, GUIStyle style) { Label(r, new GUIContent(text), style); }
+		public static void Label(Rect r, Texture image) { Label(r, new GUIContent(image), null); }
+		public static void Label(Rect r, Texture image, GUIStyle style) { Label(r, new GUIContent(image), style); }
+		public static void Label(Rect r, GUIContent content) { Label(r, content, null); }
+		public static void Label(Rect r, GUIContent content, GUIStyle style) { Record("Label", r, content.text, Picture(content, style, false)); }
+
+		public static void Box(Rect r, string text) { Box(r, new GUIContent(text), null); }
+		public static void Box(Rect r, string text, GUIStyle style) { Box(r, new GUIContent(text), style); }
+		public static void Box(Rect r, Texture image) { Box(r, new GUIContent(image), null); }
+		public static void Box(Rect r, Texture image, GUIStyle style) { Box(r, new GUIContent(image), style); }
+		public static void Box(Rect r, GUIContent content, GUIStyle style) { Record("Box", r, content.text, Picture(content, style, false)); }
+
+		public static void DrawTexture(Rect r, Texture image) { Record("Texture", r, null, image); }
+		public static void DrawTexture(Rect r, Texture image, ScaleMode mode) { DrawTexture(r, image); }
+		public static void DrawTexture(Rect r, Texture image, ScaleMode mode, bool alphaBlend) { DrawTexture(r, image); }
+		public static void DrawTexture(Rect r, Texture image, ScaleMode mode, bool alphaBlend, float aspect) { DrawTexture(r, image); }
+
+		public static bool Button(Rect r, string text) { return Button(r, new GUIContent(text), null); }
+		public static bool Button(Rect r, string text, GUIStyle style) { return Button(r, new GUIContent(text), style); }
+		public static bool Button(Rect r, Texture image) { return Button(r, new GUIContent(image), null); }
+		public static bool Button(Rect r, Texture image, GUIStyle style) { return Button(r, new GUIContent(image), style); }
+		public static bool Button(Rect r, GUIContent content) { return Button(r, content, null); }
+		public static bool Button(Rect r, GUIContent content, GUIStyle style)
+		{
+			Record("Button", r, content.text, Picture(content, style, false));
+			if (!Hit(r, EventType.MouseUp)) return false;
+			s_Used = true;
+			return true;
+		}
+
+		public static bool Toggle(Rect r, bool value, string text) { return Toggle(r, value, new GUIContent(text), null); }
+		public static bool Toggle(Rect r, bool value, string text, GUIStyle style) { return Toggle(r, value, new GUIContent(text), style); }
+		public static bool Toggle(Rect r, bool value, Texture image) { return Toggle(r, value, new GUIContent(image), null); }
+		public static bool Toggle(Rect r, bool value, Texture image, GUIStyle style) { return Toggle(r, value, new GUIContent(image), style); }
+		public static bool Toggle(Rect r, bool value, GUIContent content) { return Toggle(r, value, content, null); }
+		public static bool Toggle(Rect r, bool value, GUIContent content, GUIStyle style)
+		{
+			Record("Toggle", r, (value ? "[x] " : "[ ] ") + content.text, Picture(content, style, value));
+			if (!Hit(r, EventType.MouseUp)) return value;
+			s_Used = true;
+			return !value;
+		}
+
+		public static string TextField(Rect r, string text) { return TextField(r, text, -1, null); }
+		public static string TextField(Rect r, string text, int maxLength) { return TextField(r, text, maxLength, null); }
+		public static string TextField(Rect r, string text, GUIStyle style) { return TextField(r, text, -1, style); }
+		public static string TextField(Rect r, string text, int maxLength, GUIStyle style)
+		{
+			int index = s_TextFieldIndex++;
+			if (Hit(r, EventType.MouseUp)) { s_Focused = index; s_Used = true; }
+			if (index == s_Focused && s_Typed != null)
+			{
+				text = maxLength >= 0 && s_Typed.Length > maxLength ? s_Typed.Substring(0, maxLength) : s_Typed;
+				s_Typed = null;
+			}
+			Record(index == s_Focused ? "TextField*" : "TextField", r, text, null);
+			return text;
+		}
+
+		public static int SelectionGrid(Rect r, int selected, string[] texts, int xCount) { return SelectionGrid(r, selected, texts, xCount, null); }
+		public static int SelectionGrid(Rect r, int selected, string[] texts, int xCount, GUIStyle style)
+		{
+			int rows = (texts.Length + xCount - 1) / xCount;
+			float w = r.width / xCount, h = r.height / Math.Max(rows, 1);
+			int result = selected;
+			for (int i = 0; i < texts.Length; i++)
+			{
+				Rect cell = new Rect(r.x + (i % xCount) * w, r.y + (i / xCount) * h, w, h);
+				Record(i == selected ? "Selection*" : "Selection", cell, texts[i], null);
+				if (Hit(cell, EventType.MouseUp)) result = i;
+			}
+			return result;
+		}
+
+		public static void BeginGroup(Rect r) { BeginGroup(r, GUIContent.none, null); }
+		public static void BeginGroup(Rect r, GUIStyle style) { BeginGroup(r, GUIContent.none, style); }
+		public static void BeginGroup(Rect r, string text, GUIStyle style) { BeginGroup(r, new GUIContent(text), style); }
+		public static void BeginGroup(Rect r, GUIContent content, GUIStyle style)
+		{
+			Record("Group", r, content.text, Picture(content, style, false));
+			s_Offsets.Add(new Vector2(r.x, r.y));
+		}
+		public static void EndGroup() { s_Offsets.RemoveAt(s_Offsets.Count - 1); }
+
+		public static Rect Window(int id, Rect r, WindowFunction func, string text) { return Window(id, r, func, new GUIContent(text), null); }
+		public static Rect Window(int id, Rect r, WindowFunction func, string text, GUIStyle style) { return Window(id, r, func, new GUIContent(text), style); }
+		public static Rect Window(int id, Rect r, WindowFunction func, GUIContent content, GUIStyle style)
+		{
+			Record("Window", r, content.text, Picture(content, style, false));
+			s_Offsets.Add(new Vector2(r.x, r.y));
+			Matrix4x4 m = matrix;
+			try { func(id); }
+			finally { s_Offsets.RemoveAt(s_Offsets.Count - 1); matrix = m; }
+			return r;
+		}
+		public static void DragWindow() { }
+		public static void DragWindow(Rect r) { }
+
+		// GUILayout areas are groups at their rect; laid-out controls are recorded at the area's rect.
+		internal static void BeginArea(Rect r) { BeginGroup(r); }
+		internal static void Layout(string kind, string text) { Record(kind, new Rect(0, 0, 0, 0), text, null); }
+	}
+
+	public static class GUILayout
+	{
+		public static void BeginArea(Rect r) { GUI.BeginArea(r); }
+		public static void EndArea() { GUI.EndGroup(); }
+		public static void BeginHorizontal(params GUILayoutOption[] options) { }
+		public static void EndHorizontal() { }
+		public static void FlexibleSpace() { }
+		public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { GUI.Layout("Label", text); }
+		public static GUILayoutOption ExpandHeight(bool expand) { return new GUILayoutOption(); }
+	}
+
+	public static class GUIUtility
+	{
+		static int s_NextId;
+		public static int hotControl;
+		public static int GetControlID(int hint, FocusType focus) { return ++s_NextId; }
+		// Turns what follows around that point of the current space.
+		public static void RotateAroundPivot(float angle, Vector2 pivot)
+		{
+			Vector3 p = new Vector3(pivot.x, pivot.y, 0);
+			GUI.matrix = Matrix4x4.TRS(p, Quaternion.Euler(0, 0, angle), Vector3.one) * Matrix4x4.TRS(-p, Quaternion.identity, Vector3.one) * GUI.matrix;
+		}
+	}
+}
