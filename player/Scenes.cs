@@ -8,6 +8,7 @@ static class Scenes
 	{
 		Engine.SceneBuilders["loaderScene"] = Loader;
 		Engine.SceneBuilders["defaultScene"] = Default;
+		Engine.SceneBuilders["puzzleScene"] = Puzzle;
 	}
 
 	static GameObject Make(string name, params Type[] components)
@@ -46,5 +47,11 @@ static class Scenes
 		HUDManager hud = Make("HUDManager", typeof(AudioSource), typeof(HUDManager)).GetComponent<HUDManager>();
 		hud.m_GlobalStyle = new GUIStyle();
 		hud.m_InGameStyle = new GUIStyle();
+	}
+
+	static void Puzzle()
+	{
+		Make("EventManager", typeof(EventManager));
+		Make("LevelManager", typeof(AudioSource), typeof(LevelManager));
 	}
 }

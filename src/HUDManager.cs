@@ -69,11 +69,8 @@ public class HUDManager : Persistant
             case eHUDType.Tutorial: HUD = new HUDTutorial(); break;
             case eHUDType.Glossary: HUD = new HUDGlossary(); break;
             case eHUDType.Credits: HUD = new HUDCredits(); break;
-            // Don't need to be updated
-            case eHUDType.DemoWeb: break;
+            case eHUDType.DemoWeb: HUD = new HUDDemoWeb(); break;
         }
-        // DemoWeb leaves a null entry here, so OnGUI would throw on display() while that HUD is
-        // current.
         HUDS[_Type] = HUD;
     }
     void OnGUI()

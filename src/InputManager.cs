@@ -23,7 +23,7 @@ public class InputManager : Persistant
   public ElemBasics DraggedElement { get; set; }
   public ElemBasics RotatedElement { get; set; }
   public Vector3 ScrollStartPoint { get; set; }
-  public HUDManager HudManager { get; set; }
+  public HUDManager HudManager { get { return GlobalVariables.HUDManager; } }
   /// <summary>
   /// Highlights the square under a dragged element. The previous square gets the shared material
   /// back before the new one is tinted, so at most one square is ever lit.
@@ -58,10 +58,9 @@ public class InputManager : Persistant
   {
     TargetSquare = null;
     SelectedElement = null;
-    InputEnabled = false;
+    InputEnabled = true;
     IsOverHUD = false;
     DraggedElement = null;
-    HudManager = GlobalVariables.HUDManager;
     m_vScreenPoint = Vector3.zero;
     m_vOffset = Vector3.zero;
     GlobalVariables.audioManager.playSound(eSoundsType.Victory, audio);
