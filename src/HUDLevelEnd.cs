@@ -232,9 +232,9 @@ public class HUDLevelEnd : HUDBase {
 		m_iTotalScore = 0;
 		m_fTimer = 0f;
 		m_iCondIndex = 0;
-		// The 16 slots must line up one-to-one with m_iPoints below; the fill order that follows
-		// is colors, objects, all-crossings, multiCross, wall.
-		m_Condition = new Condition[16];	//colori(4) + costi(7) + venti(2) + cross + multi + wall
+		// The slots line up one-to-one with m_iPoints below; the fill order that follows is colors,
+		// objects, all-crossings, multiCross, wall.
+		m_Condition = new Condition[GlobalVariables.levelManager.colors.Count + GlobalVariables.levelManager.objects.Count + 3];
 
 		//prende tutte le colonne e mantiene l'ordine (colori(escluso MixColor) | oggetti | cross | multi | wall
 		int iIndex = 0;
@@ -245,8 +245,7 @@ public class HUDLevelEnd : HUDBase {
 			m_Condition[iIndex++] = kCondition;
 		}
 		foreach(Condition kCondition in GlobalVariables.levelManager.objects) {
-			// Object parameters 4, 5 and 6 are skipped; the remaining entries must land on the
-			// nonzero m_iPoints slots.
+			// Object parameters 4, 5 and 6 are skipped.
 			if(kCondition.ParameterList[0] == 4 || kCondition.ParameterList[0] == 5 || kCondition.ParameterList[0] == 6) //escluso anticolor e prisma
 				continue;
 			m_Condition[iIndex++] = kCondition;
@@ -274,20 +273,21 @@ public class HUDLevelEnd : HUDBase {
 		//in questa riga dovrebbero stare le stesse condizioni di m_Condition, nella stessa posizione
 		Dictionary<int,int> iElemValues = GlobalVariables.ScoreElemValues;
 		Dictionary<int,int> iColorValues = GlobalVariables.ScoreColorValues;
-		// The zeros are placeholder positions; a zero in points drops that slot from m_pairScore,
-		// so its condition is never shown.
-		m_iPoints = new int[] { iColorValues[1], iColorValues[2], iColorValues[3], iColorValues[4], 0,
-								iElemValues[1], iElemValues[2], 0, iElemValues[7], iElemValues[8], 0, iElemValues[10], iElemValues[11],
-								GlobalVariables.ScoreCrossValue, GlobalVariables.ScoreMultiCrossValue, GlobalVariables.ScoreWallValue};
+		// A colour or object without a value gets zero points, which drops that slot from
+		// m_pairScore, so its condition is never shown.
+		m_iPoints = new int[iIndex];
+		for(int i = 0; i < iIndex - 3; i++)
+			(m_Condition[i].Type == eEventConditionType.ScoreColor ? iColorValues : iElemValues).TryGetValue(m_Condition[i].ParameterList[0], out m_iPoints[i]);
+		m_iPoints[iIndex - 3] = GlobalVariables.ScoreCrossValue;
+		m_iPoints[iIndex - 2] = GlobalVariables.ScoreMultiCrossValue;
+		m_iPoints[iIndex - 1] = GlobalVariables.ScoreWallValue;
 
 		//reset
 		m_bShowPartial = m_bShowValue = m_bShowMultiplier = m_bValuesSet = false;
 		m_iPartialScore = m_iPrintedScore = m_iCoeff = 0;
 
 		m_pairScore = new List<KeyValuePair<Condition, int>>();
-		// This reads all 16 slots; any slot left unfilled above is null, and reading it when its
-		// points are nonzero would throw.
-		for(iIndex = 0; iIndex < m_Condition.Length; iIndex++) {
+		for(iIndex = 0; iIndex < m_iPoints.Length; iIndex++) {
 			// Only rows that have both a points value and a nonzero count are animated; if every
 			// row is filtered out, m_pairScore is empty.
 			if(m_iPoints[iIndex] != 0 && m_Condition[iIndex].CurrentScore != 0) {
@@ -295,6 +295,9 @@ public class HUDLevelEnd : HUDBase {
 			}
 		}
 		m_icoTexBack = GlobalVariables.IcoBackTex;
+		// With no row to count, the scoring is over before it starts.
+		if(m_pairScore.Count == 0)
+			m_fTimer = -1f;
 	}
 
     public void initRectangles() {

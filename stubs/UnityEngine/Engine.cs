@@ -116,7 +116,7 @@ namespace UnityEngine
 		static string FirstFrame(Exception e)
 		{
 			foreach (string line in (e.StackTrace ?? "").Split('\n'))
-				if (!line.Contains("UnityEngine.") && line.Contains(" at ")) return line.Trim();
+				if (!line.Contains("UnityEngine.") && line.Contains(" in /")) return line.Trim();
 			return "";
 		}
 
@@ -169,7 +169,7 @@ namespace UnityEngine
 		{
 			if (Object.IsNull(obj)) return;
 			if (now) DestroyNow(obj);
-			else if (!s_ToDestroy.Contains(obj)) s_ToDestroy.Add(obj);
+			else if (!s_ToDestroy.Contains(obj)) { s_ToDestroy.Add(obj); obj.m_Doomed = true; }
 		}
 
 		static void DestroyNow(Object obj)

@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		internal bool m_Destroyed;
+		internal bool m_Destroyed, m_Doomed;
 		string m_Name = "";
 
 		public virtual string name { get { return m_Name; } set { m_Name = value; } }

@@ -9,7 +9,16 @@ namespace UnityEngine
 		public bool enabled = true;
 		public bool isTrigger;
 
-		internal bool Live { get { return enabled && !m_Destroyed && gameObject.m_InScene && gameObject.activeInHierarchy; } }
+		// An object waiting for its destruction at the end of the frame is out of the physics already.
+		internal bool Live
+		{
+			get
+			{
+				if (!enabled || m_Destroyed || m_Doomed || !gameObject.m_InScene || !gameObject.activeInHierarchy) return false;
+				for (Transform t = transform; t != null; t = t.parent) if (t.gameObject.m_Doomed) return false;
+				return true;
+			}
+		}
 		// The world box: centre, three unit axes and the half sizes along them.
 		internal virtual void WorldBox(out Vector3 centre, Vector3[] axes, out Vector3 half) { throw new NotSupportedException(); }
 	}
@@ -52,7 +61,8 @@ namespace UnityEngine
 			foreach (Component c in Engine.s_Components)
 			{
 				Collider col = c as Collider;
-				if (col == null || !col.Live || (layerMask & (1 << col.gameObject.layer)) == 0) continue;
+				// Layer 2 (Ignore Raycast) is never hit: the rays' own thin boxes are on it.
+				if (col == null || !col.Live || col.gameObject.layer == 2 || (layerMask & (1 << col.gameObject.layer)) == 0) continue;
 				Vector3 centre, half;
 				col.WorldBox(out centre, axes, out half);
 				float tEnter = float.NegativeInfinity, tExit = float.PositiveInfinity;
