@@ -9,6 +9,7 @@ static class Scenes
 		Engine.SceneBuilders["loaderScene"] = Loader;
 		Engine.SceneBuilders["defaultScene"] = Default;
 		Engine.SceneBuilders["puzzleScene"] = Puzzle;
+		Engine.SceneBuilders["editorScene"] = Editor;
 	}
 
 	static GameObject Make(string name, params Type[] components)
@@ -53,5 +54,19 @@ static class Scenes
 	{
 		Make("EventManager", typeof(EventManager));
 		Make("LevelManager", typeof(AudioSource), typeof(LevelManager));
+	}
+
+	static void Editor()
+	{
+		Make("GlobalVariables", typeof(GlobalVariables), typeof(ResourcesLoader), typeof(FeedbackManager));
+		GameObject cam = Make("Main Camera", typeof(Camera), typeof(CameraManager));
+		cam.tag = "MainCamera";
+		cam.transform.rotation = Quaternion.Euler(90, 0, 0);
+		Make("EventManager", typeof(EventManager));
+		Make("LevelManager", typeof(AudioSource), typeof(LevelManager));
+		Make("EditorManager", typeof(EditorManager));
+		Make("EditorInputManager", typeof(EditorInputManager));
+		Make("ToolHUDManager", typeof(ToolHUDManager));
+		Make("PlaybackWindowSizer", typeof(PlaybackWindowSizer));
 	}
 }

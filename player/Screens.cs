@@ -21,6 +21,10 @@ static class Screens
 		foreach (GameObject go in Engine.Objects)
 		{
 			if (!go || !go.activeInHierarchy) continue;
+			GUITexture gt = go.guiTexture;
+			if (gt && gt.enabled) Console.WriteLine(go.name + " GUITexture " + gt.pixelInset + " " + gt.color + (gt.texture ? " [" + gt.texture.name + "]" : ""));
+			GUIText tx = go.guiText;
+			if (tx && tx.enabled) Console.WriteLine(go.name + " GUIText \"" + tx.text + "\" " + tx.color);
 			Renderer r = go.renderer;
 			if (r == null || !r.enabled) continue;
 			Vector3 p = go.transform.position;

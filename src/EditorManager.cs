@@ -306,23 +306,30 @@ public class EditorManager : MonoBehaviour{
 			Rectangles.Add(13,m_oEventRec);
 		}
 		GUI.enabled=true;
+		// the open popup, stored under id 1, keeps the clicks on it from the map
+		Rectangles.Remove(1);
 		switch(m_iFocusedWindow)
 		{
 			// New Level
 			case 1:
 				m_oPopupSize=GUI.Window(1,m_oPopupSize,DoNewMap,"Set map size");
+				Rectangles[1]=m_oPopupSize;
 				break;
 			case 2:
 				m_oPopupLoad=GUI.Window(2,m_oPopupLoad,DoLoad,"Level to load");
+				Rectangles[1]=m_oPopupLoad;
 				break;
 			case 3:
 				m_oPopupSave=GUI.Window(3,m_oPopupSave,DoSave,"Save to level");
+				Rectangles[1]=m_oPopupSave;
 				break;
 			case 4:
 				m_oPopupClose=GUI.Window(4,m_oPopupClose,DoClose,"Close level");
+				Rectangles[1]=m_oPopupClose;
 				break;
 			case 5:
 				m_oPopupAdd=GUI.Window(5,m_oPopupAdd,DoAdd,"Select element");
+				Rectangles[1]=m_oPopupAdd;
 				break;
 			default:
 				break;

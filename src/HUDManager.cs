@@ -48,6 +48,9 @@ public class HUDManager : Persistant
             Destroy(GlobalVariables.HUDManager.gameObject);
         }
         GlobalVariables.HUDManager = this;
+        HUDElement oElementHUD = new HUDElement();
+        oElementHUD.initTextures();
+        HUDS[eHUDType.Element] = oElementHUD;
         
         // Setting the property rather than the field builds the first HUD through updateHuds.
         CurrentHUDDisplayed = eHUDType.MainMenu;
@@ -92,6 +95,8 @@ public class HUDManager : Persistant
         }
         // Generic Stuff
         HUDS[CurrentHUDDisplayed].display();
+        if (HUDNeedingElement)
+            HUDS[eHUDType.Element].display();
     }
     public bool IsScreenPointOverGUI(float _x, float _y)
     {

@@ -180,7 +180,7 @@ public class HUDSelectPack : HUDBase {
 			// Every slot's button opens the pack at iSelectedPackageIndex, not slot i, so a press
 			// always enters the pack snapped under the pointer.
 			if (GUI.Button(m_arWheelLabels[0], m_tPackagesTextures[i], m_EmptyStyle)
-			    && m_bCanSelect && !bLocked) {
+			    && m_bCanSelect && !GlobalVariables.gameManager.Packages[iSelectedPackageIndex].Locked) {
 				
 				GlobalVariables.audioManager.playSound(eSoundsType.HUDClickButton, m_oHUDManager.audio);
 				

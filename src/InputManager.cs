@@ -263,6 +263,9 @@ public class InputManager : Persistant
       }
       else if(oTouchedTransparentElem.CanRotate)
       {
+        m_vScreenPoint = Camera.main.WorldToScreenPoint(SelectedElement.transform.position);
+        RotatedElement = oTouchedTransparentElem;
+        oTouchedTransparentElem.showElementHUD(true);
       }
       else
       {
@@ -358,6 +361,7 @@ public class InputManager : Persistant
         // recomputed on the next Update.
         LevelManager.DraggedElem = RotatedElement;
         GlobalVariables.levelManager.NeedToRecomputeRays = true;
+        RotatedElement.showElementHUD(false);
         RotatedElement = null;
       }
           

@@ -65,6 +65,9 @@ public class ResourcesLoader : MonoBehaviour {
 		m_dicTextures.Add("UI_badgegreen_on", Resources.Load("Textures/GUI/Badges/UI_badgegreen_on") as Texture2D);
 		m_dicTextures.Add("UI_badgeyellow_off", Resources.Load("Textures/GUI/Badges/UI_badgeyellow_off") as Texture2D);
 		m_dicTextures.Add("UI_badgeyellow_on", Resources.Load("Textures/GUI/Badges/UI_badgeyellow_on") as Texture2D);
+		m_dicTextures.Add("UI_rotation_circle1", Resources.Load("Textures/GUI/Misc/UI_rotation_circle1") as Texture2D);
+		m_dicTextures.Add("UI_rotation_circle2", Resources.Load("Textures/GUI/Misc/UI_rotation_circle2") as Texture2D);
+		m_dicTextures.Add("UI_rotation_cursor", Resources.Load("Textures/GUI/Misc/UI_rotation_cursor") as Texture2D);
 	}
 
 	/// <summary>
@@ -187,11 +190,8 @@ public class ResourcesLoader : MonoBehaviour {
 			
 			case eHUDType.Glossary:
 				m_dicTextures.Add("UI_mirror2", Resources.Load("Textures/GUI/Backgrounds/UI_mirror2") as Texture2D);
-				// The key and asset names are crossed here: UI_glossaire1 holds the UI_glossaire2
-				// asset and UI_glossaire2 holds UI_glossaire. Screens that draw these keys depend
-				// on this mapping.
-				m_dicTextures.Add("UI_glossaire1", Resources.Load("Textures/GUI/Misc/UI_glossaire2") as Texture2D);
-				m_dicTextures.Add("UI_glossaire2", Resources.Load("Textures/GUI/Misc/UI_glossaire") as Texture2D);
+				m_dicTextures.Add("UI_glossaire1", Resources.Load("Textures/GUI/Misc/UI_glossaire") as Texture2D);
+				m_dicTextures.Add("UI_glossaire2", Resources.Load("Textures/GUI/Misc/UI_glossaire2") as Texture2D);
 				break;
 			
 			case eHUDType.Credits:

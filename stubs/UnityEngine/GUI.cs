@@ -115,7 +115,7 @@ namespace UnityEngine
 			s_Last = s_Drawn;
 		}
 
-		static Vector2 Offset
+		internal static Vector2 Offset
 		{
 			get
 			{
@@ -286,10 +286,11 @@ namespace UnityEngine
 		static int s_NextId;
 		public static int hotControl;
 		public static int GetControlID(int hint, FocusType focus) { return ++s_NextId; }
-		// Turns what follows around that point of the current space.
+		// Turns what follows around that point of the current group or window, taken to the screen.
 		public static void RotateAroundPivot(float angle, Vector2 pivot)
 		{
-			Vector3 p = new Vector3(pivot.x, pivot.y, 0);
+			Vector2 o = GUI.Offset;
+			Vector3 p = new Vector3(pivot.x + o.x, pivot.y + o.y, 0);
 			GUI.matrix = Matrix4x4.TRS(p, Quaternion.Euler(0, 0, angle), Vector3.one) * Matrix4x4.TRS(-p, Quaternion.identity, Vector3.one) * GUI.matrix;
 		}
 	}
