@@ -2,7 +2,7 @@
 using System;
 using UnityEngine;
 
-static class Scenes
+public static class Scenes
 {
 	public static void Register()
 	{
