@@ -426,6 +426,7 @@ public class LevelManager : MonoBehaviour
 
     Debug.Log("Failure...");
     oHudManager.CurrentHUDDisplayed = eHUDType.LevelEnd;
+    ((HUDLevelEnd)oHudManager.HUDS[eHUDType.LevelEnd]).initDetails();
     
     int iScore = Score;
     if(iScore > CurrentLevel.BestScore)

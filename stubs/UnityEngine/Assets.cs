@@ -36,7 +36,7 @@ namespace UnityEngine
 		{
 			string file = Path.Combine(Root, path);
 			string name = Path.GetFileName(path);
-			if (File.Exists(file + ".xml")) return new TextAsset { name = name, text = File.ReadAllText(file + ".xml") };
+			if (File.Exists(file + ".xml")) return new TextAsset { name = name, m_File = file + ".xml" };
 			if (File.Exists(file + ".png")) return new Texture2D(64, 64) { name = name };
 			if (File.Exists(file + ".wav")) return new AudioClip { name = name };
 			if (File.Exists(file + ".ttf")) return new Font { name = name };
@@ -115,9 +115,11 @@ namespace UnityEngine
 		public static void UnloadUnusedAssets() { }
 	}
 
+	// The text of its file as the file is now: the editor's Level.SaveLevel rewrites level files while the game runs.
 	public class TextAsset : Object
 	{
-		public string text;
+		internal string m_File;
+		public string text { get { return File.ReadAllText(m_File); } }
 	}
 
 	public class Font : Object { }

@@ -73,7 +73,6 @@ namespace UnityEngine
 				if (b != null && b.m_Started && Live(b)) Send(b, "OnGUI", null);
 			}
 			GUI.EndFrame();
-			GUI.EndFrame();
 			Input.EndFrame();
 			foreach (Object o in s_ToDestroy.ToArray()) DestroyNow(o);
 			s_ToDestroy.Clear();

@@ -113,6 +113,8 @@ namespace UnityEngine
 		internal static void EndFrame()
 		{
 			s_Last = s_Drawn;
+			// A press held by a control (GUIUtility.hotControl, as Popup.List takes it) ends with its release.
+			if (s_MouseEvent == EventType.MouseUp) GUIUtility.hotControl = 0;
 		}
 
 		internal static Vector2 Offset
@@ -159,10 +161,13 @@ namespace UnityEngine
 			return on && s.onNormal.background != null ? s.onNormal.background : s.normal.background;
 		}
 
-		// True when this frame's mouse event is of the type and falls inside the rect, for an enabled control.
-		static bool Hit(Rect r, EventType type)
+		// True when this frame's mouse event is of the type and falls inside the rect, for an enabled control; while a
+		// control holds the press (GUIUtility.hotControl), the release is not for the others.
+		static bool Hit(Rect r, EventType type) { return Hit(r, type, false); }
+		static bool Hit(Rect r, EventType type, bool held)
 		{
 			if (!enabled || s_Used || s_MouseEvent != type) return false;
+			if (type == EventType.MouseUp && GUIUtility.hotControl != 0 && !held) return false;
 			return r.Contains(LocalMouse());
 		}
 
@@ -236,7 +241,8 @@ namespace UnityEngine
 			{
 				Rect cell = new Rect(r.x + (i % xCount) * w, r.y + (i / xCount) * h, w, h);
 				Record(i == selected ? "Selection*" : "Selection", cell, texts[i], null);
-				if (Hit(cell, EventType.MouseUp)) result = i;
+				// The list a held press opened (Popup.List) takes the release over its entries.
+				if (Hit(cell, EventType.MouseUp, true)) { result = i; s_Used = true; }
 			}
 			return result;
 		}

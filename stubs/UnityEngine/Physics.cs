@@ -145,7 +145,8 @@ namespace UnityEngine
 			}
 		}
 
-		// Separating axis test of two oriented boxes; touching faces do not overlap.
+		// Separating axis test of two oriented boxes; boxes that touch or graze (by less than a millimetre, as a
+		// thin ray along a diagonal grazes the corners of the squares beside it) do not overlap.
 		static bool Overlap(Vector3 ca, Vector3[] a, Vector3 ha, Vector3 cb, Vector3[] b, Vector3 hb)
 		{
 			List<Vector3> tests = new List<Vector3>(15);
@@ -166,7 +167,7 @@ namespace UnityEngine
 					ra += ha[i] * Math.Abs(Vector3.Dot(a[i], axis));
 					rb += hb[i] * Math.Abs(Vector3.Dot(b[i], axis));
 				}
-				if (Math.Abs(Vector3.Dot(d, axis)) >= ra + rb - 1e-4f) return false;
+				if (Math.Abs(Vector3.Dot(d, axis)) >= ra + rb - 1e-3f) return false;
 			}
 			return true;
 		}
