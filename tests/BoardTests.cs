@@ -20,12 +20,12 @@ namespace Tests
 			Unlock16 = "Package1Locked=0\nLevel0016Locked=0\n";
 
 		/// <summary>Runs the commands on the prefs; returns the output cut at each `screen`/`scene`, then the prefs file.</summary>
-		static string[] Play(string prefs, string commands)
+		static string[] Play(string prefs, string commands, string args = "")
 		{
 			using (var p = new PlayerRun())
 			{
 				File.WriteAllText(p.Prefs, prefs);
-				string output = p.Run(commands);
+				string output = p.Run(commands, args);
 				Assert.DoesNotContain("Exception:", output);
 				return (output + "--- prefs\n" + File.ReadAllText(p.Prefs)).Split("--- ");
 			}
@@ -90,6 +90,12 @@ namespace Tests
 			Has(s[2], "\"1530\"");
 			Has(s[3], "ElemMirrorSimple(Clone) (0.00, 0.00, 5.00)", "line (0.00, 0.42, 0.00) (0.00, 0.42, 4.97)", "line (0.00, 0.42, 4.97)");
 			Assert.DoesNotContain("\"1530\"", s[4]);
+		}
+
+		[Fact]
+		public void Job25_OnAndroidTheBoardTakesTheTouchFromPressToRelease()
+		{
+			Has(Play(Unlock9, Level9 + "drag 513 297 169 297;seconds 3;scene;", "--platform Android")[1], "ElemMirrorSimple(Clone) (0.00, 0.00, 5.00)");
 		}
 
 		[Fact]

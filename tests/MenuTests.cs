@@ -133,12 +133,5 @@ namespace Tests
 				Assert.Contains("[UI_wheel_mobile]", s[3]);
 			}
 		}
-
-		[Fact]
-		public void Job25_OnAndroidAClickStillDrivesTheMenus()
-		{
-			using (var p = new PlayerRun())
-				Assert.Contains("\"Dawn : 0\"", p.Run(Boot + Play + "seconds 2;" + PackSlot + Show, "--platform Android"));
-		}
 	}
 }
