@@ -27,6 +27,7 @@ public class HUDComponent
         AbsoluteRect = new Rect(0, 0, 100, 100);
         Zbuffer = 0;
         Rendered = true;
+        Enabled = true;
         m_bProportional = true;
         m_bRelative = true;
     }
@@ -39,6 +40,7 @@ public class HUDComponent
         AbsoluteRect = _rect;
         Zbuffer = 0;
         Rendered = true;
+        Enabled = true;
         m_bProportional = true;
         m_bRelative = true;
     }

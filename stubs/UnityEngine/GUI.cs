@@ -222,6 +222,8 @@ namespace UnityEngine
 		{
 			int index = s_TextFieldIndex++;
 			if (Hit(r, EventType.MouseUp)) { s_Focused = index; s_Used = true; }
+			// A release elsewhere takes the focus away (else a field drawn later in its place would have it).
+			else if (index == s_Focused && s_MouseEvent == EventType.MouseUp) s_Focused = -1;
 			if (index == s_Focused && s_Typed != null)
 			{
 				text = maxLength >= 0 && s_Typed.Length > maxLength ? s_Typed.Substring(0, maxLength) : s_Typed;
