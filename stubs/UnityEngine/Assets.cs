@@ -261,8 +261,6 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
-		public bool playOnAwake;
 		public float time;
 		bool m_Playing;
 
@@ -270,7 +268,6 @@ namespace UnityEngine
 		public void Play() { if (!m_Playing && time == 0 || clip == null || !loop && time >= clip.length) time = 0; m_Playing = clip != null; }
 		public void Stop() { m_Playing = false; time = 0; }
 		public void Pause() { m_Playing = false; }
-		public void PlayOneShot(AudioClip c) { }
 
 		// Time runs with the frames; a clip that is not looping stops at its end.
 		internal static void Advance()
@@ -292,8 +289,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;
-		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
 		// The enabled camera tagged MainCamera.

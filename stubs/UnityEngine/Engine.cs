@@ -297,9 +297,6 @@ namespace UnityEngine
 	{
 		public static float deltaTime = 1f / 30f;
 		public static float time;
-		public static float timeScale = 1f;
-		public static float realtimeSinceStartup { get { return time; } }
-		public static int frameCount { get { return Engine.FrameCount; } }
 	}
 
 	public enum RuntimePlatform
@@ -312,7 +309,6 @@ namespace UnityEngine
 	{
 		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
 		public static string loadedLevelName = "";
-		public static bool isEditor { get { return platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor; } }
 		public static void LoadLevel(string name) { Engine.LoadLevel(name); }
 		public static void Quit() { Engine.QuitRequested = true; }
 		public static void OpenURL(string url) { Engine.Log("OpenURL " + url); }
@@ -328,7 +324,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Engine.Log("Log: " + message); }
-		public static void LogWarning(object message) { Engine.Log("Warning: " + message); }
 		public static void LogError(object message) { Engine.Log("Error: " + message); }
 	}
 }

@@ -58,7 +58,6 @@ namespace UnityEngine
 			fixedWidth = other.fixedWidth; fixedHeight = other.fixedHeight;
 		}
 		static GUIStyleState Copy(GUIStyleState s) { return new GUIStyleState { background = s.background, textColor = s.textColor }; }
-		public static GUIStyle none { get { return new GUIStyle(); } }
 		public static implicit operator GUIStyle(string name) { return new GUIStyle { name = name }; }
 	}
 
@@ -70,8 +69,6 @@ namespace UnityEngine
 		public GUIContent() { }
 		public GUIContent(string text) { this.text = text; }
 		public GUIContent(Texture image) { this.image = image; }
-		public GUIContent(string text, Texture image) { this.text = text; this.image = image; }
-		public GUIContent(GUIContent src) { text = src.text; image = src.image; tooltip = src.tooltip; }
 		public static GUIContent none { get { return new GUIContent(); } }
 	}
 
@@ -83,7 +80,6 @@ namespace UnityEngine
 
 		public static Color color = Color.white, backgroundColor = Color.white, contentColor = Color.white;
 		public static bool enabled = true;
-		public static int depth;
 		public static Matrix4x4 matrix = Matrix4x4.identity;
 
 		internal static EventType s_MouseEvent = EventType.Repaint;
@@ -173,27 +169,17 @@ namespace UnityEngine
 
 		public static void Label(Rect r, string text) { Label(r, new GUIContent(text), null); }
 		public static void Label(Rect r, string text, GUIStyle style) { Label(r, new GUIContent(text), style); }
-		public static void Label(Rect r, Texture image) { Label(r, new GUIContent(image), null); }
-		public static void Label(Rect r, Texture image, GUIStyle style) { Label(r, new GUIContent(image), style); }
-		public static void Label(Rect r, GUIContent content) { Label(r, content, null); }
 		public static void Label(Rect r, GUIContent content, GUIStyle style) { Record("Label", r, content.text, Picture(content, style, false)); }
 
 		public static void Box(Rect r, string text) { Box(r, new GUIContent(text), null); }
 		public static void Box(Rect r, string text, GUIStyle style) { Box(r, new GUIContent(text), style); }
-		public static void Box(Rect r, Texture image) { Box(r, new GUIContent(image), null); }
-		public static void Box(Rect r, Texture image, GUIStyle style) { Box(r, new GUIContent(image), style); }
 		public static void Box(Rect r, GUIContent content, GUIStyle style) { Record("Box", r, content.text, Picture(content, style, false)); }
 
 		public static void DrawTexture(Rect r, Texture image) { Record("Texture", r, null, image); }
-		public static void DrawTexture(Rect r, Texture image, ScaleMode mode) { DrawTexture(r, image); }
-		public static void DrawTexture(Rect r, Texture image, ScaleMode mode, bool alphaBlend) { DrawTexture(r, image); }
-		public static void DrawTexture(Rect r, Texture image, ScaleMode mode, bool alphaBlend, float aspect) { DrawTexture(r, image); }
 
 		public static bool Button(Rect r, string text) { return Button(r, new GUIContent(text), null); }
 		public static bool Button(Rect r, string text, GUIStyle style) { return Button(r, new GUIContent(text), style); }
-		public static bool Button(Rect r, Texture image) { return Button(r, new GUIContent(image), null); }
 		public static bool Button(Rect r, Texture image, GUIStyle style) { return Button(r, new GUIContent(image), style); }
-		public static bool Button(Rect r, GUIContent content) { return Button(r, content, null); }
 		public static bool Button(Rect r, GUIContent content, GUIStyle style)
 		{
 			Record("Button", r, content.text, Picture(content, style, false));
@@ -203,10 +189,6 @@ namespace UnityEngine
 		}
 
 		public static bool Toggle(Rect r, bool value, string text) { return Toggle(r, value, new GUIContent(text), null); }
-		public static bool Toggle(Rect r, bool value, string text, GUIStyle style) { return Toggle(r, value, new GUIContent(text), style); }
-		public static bool Toggle(Rect r, bool value, Texture image) { return Toggle(r, value, new GUIContent(image), null); }
-		public static bool Toggle(Rect r, bool value, Texture image, GUIStyle style) { return Toggle(r, value, new GUIContent(image), style); }
-		public static bool Toggle(Rect r, bool value, GUIContent content) { return Toggle(r, value, content, null); }
 		public static bool Toggle(Rect r, bool value, GUIContent content, GUIStyle style)
 		{
 			Record("Toggle", r, (value ? "[x] " : "[ ] ") + content.text, Picture(content, style, value));
@@ -216,8 +198,6 @@ namespace UnityEngine
 		}
 
 		public static string TextField(Rect r, string text) { return TextField(r, text, -1, null); }
-		public static string TextField(Rect r, string text, int maxLength) { return TextField(r, text, maxLength, null); }
-		public static string TextField(Rect r, string text, GUIStyle style) { return TextField(r, text, -1, style); }
 		public static string TextField(Rect r, string text, int maxLength, GUIStyle style)
 		{
 			int index = s_TextFieldIndex++;
@@ -233,7 +213,6 @@ namespace UnityEngine
 			return text;
 		}
 
-		public static int SelectionGrid(Rect r, int selected, string[] texts, int xCount) { return SelectionGrid(r, selected, texts, xCount, null); }
 		public static int SelectionGrid(Rect r, int selected, string[] texts, int xCount, GUIStyle style)
 		{
 			int rows = (texts.Length + xCount - 1) / xCount;
@@ -271,7 +250,6 @@ namespace UnityEngine
 			return r;
 		}
 		public static void DragWindow() { }
-		public static void DragWindow(Rect r) { }
 
 		// GUILayout areas are groups at their rect; laid-out controls are recorded at the area's rect.
 		internal static void BeginArea(Rect r) { BeginGroup(r); }

@@ -24,7 +24,6 @@ namespace UnityEngine
 		/// <summary>The player's side: the pointer at a screen point (y up), the left button held or not, a key down.</summary>
 		public static void Feed(float x, float y, bool held) { mousePosition = new Vector3(x, y, 0); s_Held = held; }
 		public static void FeedKey(KeyCode key) { s_PendingKeys.Add(key); }
-		public static void FeedWheel(float delta) { s_Wheel = delta; }
 
 		internal static void BeginFrame()
 		{
@@ -41,9 +40,7 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button) { return button == 0 && s_Held; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && s_Up; }
 		public static bool GetKey(KeyCode key) { return s_Keys.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return s_Keys.Contains(key); }
 		public static bool anyKeyDown { get { return s_Keys.Count > 0 || s_Down; } }
-		public static float GetAxis(string axis) { return axis == "Mouse ScrollWheel" ? s_Wheel : 0; }
 		// A touch lasts from the press to the release on a mobile platform.
 		public static int touchCount
 		{
@@ -86,7 +83,6 @@ namespace UnityEngine
 		}
 
 		public static void SetInt(string key, int value) { Values[key] = value.ToString(CultureInfo.InvariantCulture); }
-		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue)
 		{
 			string v;
@@ -94,14 +90,11 @@ namespace UnityEngine
 			return Values.TryGetValue(key, out v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out i) ? i : defaultValue;
 		}
 		public static void SetString(string key, string value) { Values[key] = value; }
-		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue)
 		{
 			string v;
 			return Values.TryGetValue(key, out v) ? v : defaultValue;
 		}
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteAll() { Values.Clear(); }
 		public static void Save()
 		{
 			Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(FilePath)));

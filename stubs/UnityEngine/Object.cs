@@ -29,7 +29,6 @@ namespace UnityEngine
 		public static Object Instantiate(Object original) { return Engine.Instantiate(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Instantiate(original, position, rotation); }
 		public static void Destroy(Object obj) { Engine.Destroy(obj, false); }
-		public static void Destroy(Object obj, float t) { Engine.Destroy(obj, false); }
 		public static void DestroyImmediate(Object obj) { Engine.Destroy(obj, true); }
 		public static void DontDestroyOnLoad(Object obj)
 		{
@@ -62,7 +61,6 @@ namespace UnityEngine
 
 		public Transform transform { get { return m_Transform; } }
 		public GameObject gameObject { get { return this; } }
-		public bool activeSelf { get { return m_ActiveSelf; } }
 		public bool activeInHierarchy
 		{
 			get { return m_ActiveSelf && (m_Transform.parent == null || m_Transform.parent.gameObject.activeInHierarchy); }
@@ -87,7 +85,6 @@ namespace UnityEngine
 			}
 			return c;
 		}
-		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
 		public Component GetComponent(Type type)
 		{
@@ -96,33 +93,10 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in m_Components)
-				if (!c.m_Destroyed && c.GetType().Name == type) return c;
-			return null;
-		}
-		public T GetComponentInChildren<T>() where T : Component
-		{
-			T c = GetComponent<T>();
-			if (c != null) return c;
-			foreach (Transform t in transform)
-			{
-				c = t.gameObject.GetComponentInChildren<T>();
-				if (c != null) return c;
-			}
-			return null;
-		}
 		public T[] GetComponents<T>() where T : Component
 		{
 			List<T> l = new List<T>();
 			foreach (Component c in m_Components) if (!c.m_Destroyed && c is T) l.Add((T)c);
-			return l.ToArray();
-		}
-		public T[] GetComponentsInChildren<T>() where T : Component
-		{
-			List<T> l = new List<T>(GetComponents<T>());
-			foreach (Transform t in transform) l.AddRange(t.gameObject.GetComponentsInChildren<T>());
 			return l.ToArray();
 		}
 
@@ -156,16 +130,11 @@ namespace UnityEngine
 		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
 		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return m_GameObject.GetComponent<T>(); }
-		public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
-		public T GetComponentInChildren<T>() where T : Component { return m_GameObject.GetComponentInChildren<T>(); }
-		public T[] GetComponents<T>() where T : Component { return m_GameObject.GetComponents<T>(); }
-		public T[] GetComponentsInChildren<T>() where T : Component { return m_GameObject.GetComponentsInChildren<T>(); }
 		public Renderer renderer { get { return m_GameObject.renderer; } }
 		public Collider collider { get { return m_GameObject.collider; } }
 		public AudioSource audio { get { return m_GameObject.audio; } }
 		public Camera camera { get { return m_GameObject.camera; } }
 		public GUIText guiText { get { return m_GameObject.guiText; } }
-		public GUITexture guiTexture { get { return m_GameObject.guiTexture; } }
 
 		// A copy for Instantiate: stand-in components keep their settings.
 		internal virtual Component CloneFor(GameObject go)
@@ -217,15 +186,6 @@ namespace UnityEngine
 			MethodInfo m = Engine.FindMessage(GetType(), methodName);
 			return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, null), methodName);
 		}
-		public void StopCoroutine(string methodName)
-		{
-			foreach (Coroutine c in Engine.s_Coroutines) if (c.m_Owner == this && c.m_Name == methodName) c.m_Done = true;
-		}
-		public void StopAllCoroutines()
-		{
-			foreach (Coroutine c in Engine.s_Coroutines) if (ReferenceEquals(c.m_Owner, this)) c.m_Done = true;
-		}
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -262,8 +222,6 @@ namespace UnityEngine
 			foreach (Transform t in m_Children) if (t.name == name) return t;
 			return null;
 		}
-		public Transform FindChild(string name) { return Find(name); }
-		public void DetachChildren() { foreach (Transform t in new List<Transform>(m_Children)) t.parent = null; }
 
 		public Matrix4x4 localToWorldMatrix
 		{
@@ -289,17 +247,9 @@ namespace UnityEngine
 			get { return m_Parent == null ? localScale : Vector3.Scale(m_Parent.lossyScale, localScale); }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Vector3 TransformPoint(Vector3 p) { return localToWorldMatrix.MultiplyPoint3x4(p); }
 		public Vector3 InverseTransformPoint(Vector3 p) { return worldToLocalMatrix.MultiplyPoint3x4(p); }
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public void Rotate(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }
-		public void Rotate(float x, float y, float z) { localRotation = localRotation * Quaternion.Euler(x, y, z); }
-		public void Translate(Vector3 d) { position = position + rotation * d; }
-		public void LookAt(Vector3 p) { forward = p - position; }
 
 		internal override Component CloneFor(GameObject go)
 		{
