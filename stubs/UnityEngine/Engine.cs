@@ -23,7 +23,6 @@ namespace UnityEngine
 		/// <summary>Where the player prints the log.</summary>
 		public static TextWriter Output = Console.Out;
 		public static bool QuitRequested;
-		public static int FrameCount;
 		public static IEnumerable<GameObject> Objects { get { return s_Objects; } }
 
 		internal static void Log(string line) { Output.WriteLine(line); Output.Flush(); }
@@ -33,7 +32,6 @@ namespace UnityEngine
 		/// <summary>One frame: scene load, Starts, Updates, coroutines, physics, OnGUI, deferred destroys.</summary>
 		public static void Frame()
 		{
-			FrameCount++;
 			Time.time += Time.deltaTime;
 			if (s_SceneToLoad != null)
 			{
@@ -104,7 +102,7 @@ namespace UnityEngine
 			try
 			{
 				object r = m.Invoke(b, m.GetParameters().Length == 0 ? null : new object[] { arg });
-				if (r is IEnumerator) StartCoroutine(b, (IEnumerator)r, null);
+				if (r is IEnumerator) StartCoroutine(b, (IEnumerator)r);
 			}
 			catch (TargetInvocationException e) { ReportException(e.InnerException); }
 		}
@@ -139,9 +137,9 @@ namespace UnityEngine
 		}
 
 		// ---------------------------------------------------------------- coroutines
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			Coroutine co = new Coroutine { m_Routine = routine, m_Owner = owner, m_Name = name };
+			Coroutine co = new Coroutine { m_Routine = routine, m_Owner = owner };
 			s_Coroutines.Add(co);
 			StepCoroutine(co, true);
 			return co;
@@ -162,7 +160,7 @@ namespace UnityEngine
 			if (!more) { co.m_Done = true; return; }
 			co.m_Wait = co.m_Routine.Current;
 			if (co.m_Wait is WaitForSeconds) co.m_ResumeTime = Time.time + ((WaitForSeconds)co.m_Wait).m_Seconds;
-			if (co.m_Wait is IEnumerator) co.m_Wait = StartCoroutine(co.m_Owner, (IEnumerator)co.m_Wait, null);
+			if (co.m_Wait is IEnumerator) co.m_Wait = StartCoroutine(co.m_Owner, (IEnumerator)co.m_Wait);
 		}
 
 		// ---------------------------------------------------------------- destroy
@@ -260,14 +258,13 @@ namespace UnityEngine
 			return go;
 		}
 
-		// Scripts get their public (and serialized) fields copied; references inside the copied hierarchy
+		// Scripts get their public fields copied; references inside the copied hierarchy
 		// point at the copy.
 		static void CopyFields(Object from, Object to, Dictionary<Object, Object> map)
 		{
 			for (Type t = from.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
 				{
-					if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
 					object v = f.GetValue(from);
 					if (v is Object) f.SetValue(to, Remap((Object)v, map));
 					else if (v == null || v is string || f.FieldType.IsValueType) f.SetValue(to, v);

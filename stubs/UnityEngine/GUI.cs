@@ -252,13 +252,12 @@ namespace UnityEngine
 		public static void DragWindow() { }
 
 		// GUILayout areas are groups at their rect; laid-out controls are recorded at the area's rect.
-		internal static void BeginArea(Rect r) { BeginGroup(r); }
 		internal static void Layout(string kind, string text) { Record(kind, new Rect(0, 0, 0, 0), text, null); }
 	}
 
 	public static class GUILayout
 	{
-		public static void BeginArea(Rect r) { GUI.BeginArea(r); }
+		public static void BeginArea(Rect r) { GUI.BeginGroup(r); }
 		public static void EndArea() { GUI.EndGroup(); }
 		public static void BeginHorizontal(params GUILayoutOption[] options) { }
 		public static void EndHorizontal() { }

@@ -19,7 +19,6 @@ namespace UnityEngine
 		public static Vector3 mousePosition;
 		static bool s_Held, s_WasHeld, s_Down, s_Up;
 		static HashSet<KeyCode> s_PendingKeys = new HashSet<KeyCode>(), s_Keys = new HashSet<KeyCode>();
-		static float s_Wheel;
 
 		/// <summary>The player's side: the pointer at a screen point (y up), the left button held or not, a key down.</summary>
 		public static void Feed(float x, float y, bool held) { mousePosition = new Vector3(x, y, 0); s_Held = held; }
@@ -34,7 +33,7 @@ namespace UnityEngine
 			if (s_Down || s_Up) GUI.s_MouseEvent = s_Down ? EventType.MouseDown : EventType.MouseUp;
 			else GUI.s_MouseEvent = EventType.Repaint;
 		}
-		internal static void EndFrame() { s_WasHeld = s_Held; s_Wheel = 0; }
+		internal static void EndFrame() { s_WasHeld = s_Held; }
 
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_Down; }
 		public static bool GetMouseButton(int button) { return button == 0 && s_Held; }

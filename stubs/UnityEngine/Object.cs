@@ -163,7 +163,6 @@ namespace UnityEngine
 	{
 		internal IEnumerator m_Routine;
 		internal MonoBehaviour m_Owner;
-		internal string m_Name;
 		internal object m_Wait;
 		internal float m_ResumeTime;
 		internal bool m_Done;
@@ -172,19 +171,16 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class)]
 	public class ExecuteInEditMode : Attribute { }
 
-	[AttributeUsage(AttributeTargets.Field)]
-	public class SerializeField : Attribute { }
-
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool m_Awoken, m_Started;
 		public bool useGUILayout = true;
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine(string methodName)
 		{
 			MethodInfo m = Engine.FindMessage(GetType(), methodName);
-			return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, null), methodName);
+			return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, null));
 		}
 	}
 
