@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Tests.PlayerRun;
 
 namespace Tests
 {
@@ -30,8 +31,6 @@ namespace Tests
 				return (output + "--- prefs\n" + File.ReadAllText(p.Prefs)).Split("--- ");
 			}
 		}
-
-		static void Has(string text, params string[] parts) { foreach (string s in parts) Assert.Contains(s, text); }
 
 		// Screen point of the first drawn object whose line starts so.
 		static int[] At(string scene, string obj)

@@ -4,6 +4,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
+using static Tests.PlayerRun;
 
 namespace Tests
 {
@@ -56,8 +57,6 @@ namespace Tests
 
 		// A level file without its root line and with no space between tags.
 		static string Body(string xml) { return Regex.Replace(xml.Substring(xml.IndexOf('>') + 1), @">\s+<", "><").Trim(); }
-
-		static int Count(string text, string pattern) { return Regex.Matches(text, pattern).Count; }
 
 		[Fact]
 		public void Job21_NewLoadSaveClose()

@@ -1,6 +1,7 @@
 using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Tests.PlayerRun;
 
 namespace Tests
 {
@@ -18,10 +19,6 @@ namespace Tests
 		const string Progress = "Level0001Stars=110\nLevel0002Locked=0\nLevel0002Stars=001\n";
 
 		static string[] Screens(string output) { return output.Split("--- screen"); }
-
-		static void Has(string screen, params string[] parts) { foreach (string s in parts) Assert.Contains(s, screen); }
-
-		static int Count(string text, string pattern) { return Regex.Matches(text, pattern).Count; }
 
 		// x, y, width of the first texture/button drawn with that texture.
 		static int[] RectOf(string screen, string texture)

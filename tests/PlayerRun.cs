@@ -39,5 +39,9 @@ namespace Tests
 		}
 
 		public void Dispose() { File.Delete(Prefs); }
+
+		public static void Has(string text, params string[] parts) { foreach (string s in parts) Xunit.Assert.Contains(s, text); }
+
+		public static int Count(string text, string pattern) { return System.Text.RegularExpressions.Regex.Matches(text, pattern).Count; }
 	}
 }
