@@ -181,7 +181,6 @@ namespace UnityEngine
 				if (go.transform.m_Parent != null) go.transform.m_Parent.m_Children.Remove(go.transform);
 				foreach (Component c in go.m_Components) c.m_Destroyed = true;
 				go.m_Destroyed = true;
-				foreach (Coroutine co in s_Coroutines) if (co.m_Owner.gameObject == null || ReferenceEquals(co.m_Owner.m_GameObject, go)) co.m_Done = true;
 				return;
 			}
 			Component comp = obj as Component;
