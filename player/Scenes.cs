@@ -1,4 +1,4 @@
-// The player's scene builders: what each scene holds, in the order its objects start (see ../shared/DESIGN.md).
+// The player's scene builders: what each scene holds, in the order its objects start (see README.md).
 using System;
 using UnityEngine;
 

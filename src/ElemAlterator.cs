@@ -88,6 +88,14 @@ public class ElemAlterator : ElemBasics
         return Elmt;
     }
 
+    public override ElemBasics cloneToGridPoint(int _x, int _z, out ElemBasics _elem)
+    {
+        ElemAlterator oElemAlterator = (ElemAlterator) base.cloneToGridPoint(_x, _z, out _elem);
+        // Awake resets the copy, so its own settings are copied by hand.
+        oElemAlterator.Alteration = Alteration;
+        return oElemAlterator;
+    }
+
     public override void tryDestroyGUI()
     {
         if (TexPower)

@@ -63,4 +63,12 @@ public class ElemPrism : ElemBasics
 
         return Elmt;
     }
+
+    public override ElemBasics cloneToGridPoint(int _x, int _z, out ElemBasics _elem)
+    {
+        ElemPrism oElemPrism = (ElemPrism) base.cloneToGridPoint(_x, _z, out _elem);
+        // Awake resets the copy, so its own settings are copied by hand.
+        oElemPrism.OutColor = OutColor;
+        return oElemPrism;
+    }
 }

@@ -166,6 +166,15 @@ public class ElemSource : ElemBasics
         return Elmt;
     }
 
+    public override ElemBasics cloneToGridPoint(int _x, int _z, out ElemBasics _elem)
+    {
+        ElemSource oElemSource = (ElemSource) base.cloneToGridPoint(_x, _z, out _elem);
+        // Awake resets the copy, so its own settings are copied by hand.
+        oElemSource.RayColor = RayColor;
+        oElemSource.RayIntensity = RayIntensity;
+        return oElemSource;
+    }
+
     public override void tryDestroyGUI()
     {
         if (TexPower)

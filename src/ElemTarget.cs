@@ -126,6 +126,14 @@ public class ElemTarget : ElemBasics {
         return oXmlElement;
     }
 
+    public override ElemBasics cloneToGridPoint(int _x, int _z, out ElemBasics _elem) {
+        ElemTarget oElemTarget = (ElemTarget) base.cloneToGridPoint(_x, _z, out _elem);
+        // Awake resets the copy, so its own settings are copied by hand.
+        oElemTarget.ColorNeeded = ColorNeeded;
+        oElemTarget.IntensityNeeded = IntensityNeeded;
+        return oElemTarget;
+    }
+
     public override void tryDestroyGUI() {
         if(TexPower)
             Destroy(TexPower.gameObject);

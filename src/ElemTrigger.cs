@@ -158,6 +158,15 @@ public class ElemTrigger : ElemBasics {
         return oXmlElement;
     }
 
+    public override ElemBasics cloneToGridPoint(int _x, int _z, out ElemBasics _elem) {
+        ElemTrigger oElemTrigger = (ElemTrigger) base.cloneToGridPoint(_x, _z, out _elem);
+        // Awake resets the copy, so its own settings are copied by hand.
+        oElemTrigger.ColorNeeded = ColorNeeded;
+        oElemTrigger.IntensityNeeded = IntensityNeeded;
+        oElemTrigger.Trigged = Trigged;
+        return oElemTrigger;
+    }
+
     public override void tryDestroyGUI() {
         if(TexPower)
             Destroy(TexPower.gameObject);

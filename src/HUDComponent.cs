@@ -211,14 +211,14 @@ public class HUDComponent
         {
             // With Relative, x=50 under a parent 800 wide gives 400. Proportional does the same
             // for width and height.
-            fX = AbsoluteRect.x * Parent.AbsoluteRect.width / 100;
-            fY = AbsoluteRect.y * Parent.AbsoluteRect.height / 100;
+            fX = AbsoluteRect.x * Parent.DisplayRect.width / 100;
+            fY = AbsoluteRect.y * Parent.DisplayRect.height / 100;
         }
 
         if (Proportional)
         {
-            fWidth = AbsoluteRect.width * Parent.AbsoluteRect.width / 100;
-            fHeight = AbsoluteRect.height * Parent.AbsoluteRect.height / 100;
+            fWidth = AbsoluteRect.width * Parent.DisplayRect.width / 100;
+            fHeight = AbsoluteRect.height * Parent.DisplayRect.height / 100;
         }
 
         DisplayRect = new Rect(fX, fY, fWidth, fHeight);

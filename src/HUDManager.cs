@@ -32,7 +32,6 @@ public class HUDManager : Persistant
     public ElemBasics HUDNeedingElement
     {
         get { return m_oHUDNeedingElement; } 
-        // Throws unless an Element HUD is present in HUDS.
         set { m_oHUDNeedingElement = value;
         ((HUDElement)HUDS[eHUDType.Element]).Element = value; }
     }

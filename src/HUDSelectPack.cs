@@ -240,7 +240,7 @@ public class HUDSelectPack : HUDBase {
 		
 		// A release more than 15 degrees from the current slot centre moves exactly one slot in
 		// the last drag direction, wrapping at both ends; smaller drifts snap back.
-		if(Mathf.Abs((m_fWheelAngle%360f) - iSelectedPackageIndex*fPackageAnglePart - fHalfPart) > 15f) {
+		if(Mathf.Abs(Mathf.Repeat(m_fWheelAngle, 360f) - iSelectedPackageIndex*fPackageAnglePart - fHalfPart) > 15f) {
 		
 			iTmpSelectedPackageIndex = iSelectedPackageIndex + Mathf.RoundToInt(m_fLastRotateSign);
 			

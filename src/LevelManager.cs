@@ -477,7 +477,7 @@ public class LevelManager : MonoBehaviour
       {
         Condition condition = new Condition(eEventConditionType.ScoreCrossing, 0, 0, new List<int>() { (int)iterColor });
         oFirstRay.ConditionList.Add(condition);
-        // The Mixed colour count scores as multi-crossing. Other colours score as single
+        // The multicolour count scores as multi-crossing. Other colours score as single
         // crossings.
         if (iterColor != eColor.multicolor)
         {

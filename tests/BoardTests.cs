@@ -6,8 +6,8 @@ using static Tests.PlayerRun;
 
 namespace Tests
 {
-	/// <summary>Issue 5: the hands on the board and the screens around play (JOBS.md 5 Escape, 8, 9, 11, 12, 13, 16, 18),
-	/// played through the console player as a person would.</summary>
+	/// <summary>The hands on the board and the screens around play: tutorial, help, moving, turning, scrolling,
+	/// zooming, pausing, failing and Escape, played through the console player as a person would.</summary>
 	public class BoardTests
 	{
 		// Menu -> pack wheel -> pack 1 ("Dawn") or pack 2 ("Spectrum") level screen; Start/Next/Resume sit bottom-right.
@@ -172,21 +172,23 @@ namespace Tests
 		[Fact]
 		public void Job18_PauseResumesRetriesOpensTheLevelScreenAndMenu_TogglesAreSaved_HelpReturnsToPause()
 		{
-			string[] s = Play(Unlock9, Level9 + Pause + Show + Previous + "click 288 928;" + Show + "click 480 928;" + Show
-				+ Previous + Show + Next + Show + Pause + "click 269 729;" + Show + Start + Pause + "click 499 729;" + Show
+			// A scroll released over the pause button does not pause.
+			string[] s = Play(Unlock9, Level9 + "drag 384 512 720 40;" + Show + Pause + Show + Previous + "click 288 928;" + Show
+				+ "click 480 928;" + Show + Previous + Show + Next + Show + Pause + "click 269 729;" + Show + Start + Pause + "click 499 729;" + Show
 				+ "click 599 546;" + Start + Pause + "click 720 67;" + Show);
-			Has(s[1], "[pixel_darkblue]", "[UI_btn_retry]", "[UI_btn_level]", "[UI_btn_quit]", "[UI_btn2_sound]", "[UI_btn2_music]",
+			Assert.DoesNotContain("pixel_darkblue", s[1]);
+			Has(s[2], "[pixel_darkblue]", "[UI_btn_retry]", "[UI_btn_level]", "[UI_btn_quit]", "[UI_btn2_sound]", "[UI_btn2_music]",
 				"[UI_btn_help]", "[UI_btn_next]");
-			Has(s[2], "[UI_btn2_nosound]", "[UI_btn2_nomusic]");
-			Has(s[3], "[UI_glossaire]");
-			Has(s[4], "[pixel_darkblue]");
-			Has(s[5], "[UI_btn2_pause]");                          // resumed
-			Assert.DoesNotContain("pixel_darkblue", s[5]);
-			Has(s[6], "\"Level 9\"", "[UI_mirror1]");             // retry: the level starts again
-			Assert.Equal(12, Regex.Matches(s[7], @"\[UI_level\d+\]").Count);
-			Has(s[8], "[UI_btn_play]");
-			Assert.DoesNotContain("[Menu_Bkg]", s[8]);             // the music stays off in the menu
-			Has(s[9], "MusicEnable=0", "SoundEnable=0");
+			Has(s[3], "[UI_btn2_nosound]", "[UI_btn2_nomusic]");
+			Has(s[4], "[UI_glossaire]");
+			Has(s[5], "[pixel_darkblue]");
+			Has(s[6], "[UI_btn2_pause]");                          // resumed
+			Assert.DoesNotContain("pixel_darkblue", s[6]);
+			Has(s[7], "\"Level 9\"", "[UI_mirror1]");             // retry: the level starts again
+			Assert.Equal(12, Regex.Matches(s[8], @"\[UI_level\d+\]").Count);
+			Has(s[9], "[UI_btn_play]");
+			Assert.DoesNotContain("[Menu_Bkg]", s[9]);             // the music stays off in the menu
+			Has(s[10], "MusicEnable=0", "SoundEnable=0");
 		}
 
 		[Fact]

@@ -8,7 +8,8 @@ using static Tests.PlayerRun;
 
 namespace Tests
 {
-	/// <summary>The level editor's jobs (JOBS.md 21-25), played through the console player on a copy of Assets/.</summary>
+	/// <summary>The level editor: new, load, save, close, pieces, squares, groups, events and quit, played
+	/// through the console player on a copy of Assets/.</summary>
 	public class EditorTests
 	{
 		// Main window: New, Load, Save, Close, bonus field, Quit. Popups: first field, second field, OK/Load/Save/Close.
@@ -103,15 +104,17 @@ namespace Tests
 		[Fact]
 		public void Job22_MovesClonesAndDeletesByButtonsAndKeys_AClonesIdIsOnePastTheHighest()
 		{
-			// Window buttons: Delete, Clone, Move.
-			string o = Edit(Map43 + Add(0, 0, 2) + "click 683 185;click " + Sq(2, 2) + ";click 563 205;click " + Sq(1, 1)
-				+ ";key M;click " + Sq(0, 1) + ";key C;click " + Sq(3, 0) + ";frames 1;scene;key Delete;click " + Sq(0, 1)
-				+ ";click 563 185;click " + Sq(2, 2) + ";key C;click " + Sq(1, 0) + ";frames 1;" + SaveAs("0097", "Moves"), "", "0097");
+			// Window buttons: Delete, Clone, Move. The source is yellow of strength 2; its last clone is turned red.
+			string o = Edit(Map43 + Add(0, 0, 2) + "click 683 355;type 2;drag 683 375 683 415;click 683 185;click " + Sq(2, 2)
+				+ ";click 563 205;click " + Sq(1, 1) + ";key M;click " + Sq(0, 1) + ";key C;click " + Sq(3, 0) + ";frames 1;scene;"
+				+ "key Delete;click " + Sq(0, 1) + ";click 563 185;click " + Sq(2, 2) + ";key C;click " + Sq(1, 0) + ";frames 1;drag 683 375 683 395;frames 1;scene;"
+				+ SaveAs("0097", "Moves"), "", "0097");
 			Assert.Equal(3, Count(o.Split("--- scene")[1], "\nElemSource"));
+			Assert.Contains("ElemSource(Clone) (2.00, 0.00, 2.00) screen (420,440) [Canon_yellow_128]", o.Split("--- scene")[2]);
 			string level = Level(o, "0097");
 			Assert.Equal(2, Count(level, "<element "));
-			Assert.Contains("<element id=\"0\" type=\"Source\" x=\"2\" y=\"0\" z=\"2\"", level);
-			Assert.Contains("<element id=\"1\" type=\"Source\" x=\"1\" y=\"0\" z=\"0\"", level);
+			Assert.Matches("<element id=\"0\" type=\"Source\" x=\"2\" y=\"0\" z=\"2\".* rayIntensity=\"2\" rayColor=\"yellow\"", level);
+			Assert.Matches("<element id=\"1\" type=\"Source\" x=\"1\" y=\"0\" z=\"0\".* rayIntensity=\"2\" rayColor=\"red\"", level);
 		}
 
 		[Fact]
@@ -196,7 +199,7 @@ namespace Tests
 			Engine.Frame();
 			Panel a = new Panel("a", new Rect(50, 25, 50, 50), 1), b = new Panel("b", new Rect(0, 0, 10, 10), 0),
 				c = new Panel("c", new Rect(0, 0, 50, 50), 2), c1 = new Panel("c1", new Rect(10, 10, 20, 20), 0),
-				d = new Panel("d", new Rect(0, 0, 10, 10), 0), d1 = new Panel("d1", new Rect(0, 0, 10, 10), 0),
+				d = new Panel("d", new Rect(0, 0, 50, 50), 0), d1 = new Panel("d1", new Rect(50, 50, 50, 50), 0),
 				e = new Panel("e", new Rect(0, 0, 10, 10), -1);
 			foreach (Panel p in new[] { a, b, c, d, e }) tools.Add(p);
 			c.Add(c1);
@@ -207,6 +210,7 @@ namespace Tests
 			d.Rendered = false;
 			Assert.Equal(new Rect(384, 256, 384, 512), a.DisplayRect);
 			Assert.Equal(new Rect(10, 10, 20, 20), c1.DisplayRect);
+			Assert.Equal(new Rect(192, 256, 192, 256), d1.DisplayRect);   // in percent of its parent's laid-out rect
 			Panel.Shown.Clear();
 			tools.Display();
 			Assert.Equal(new[] { "b", "a", "c", "c1 disabled" }, Panel.Shown);

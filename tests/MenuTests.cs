@@ -5,7 +5,8 @@ using static Tests.PlayerRun;
 
 namespace Tests
 {
-	/// <summary>The menu jobs (JOBS.md 1-7, 25), played through the console player as a person would.</summary>
+	/// <summary>Start-up and the menus: splash, settings, credits, highscores, exit, pack wheel and level screen,
+	/// played through the console player as a person would.</summary>
 	public class MenuTests
 	{
 		// Screen points: main menu Play, bar (Settings, Highscores, Exit), drawer (Music, Sound, Credits),
@@ -70,7 +71,7 @@ namespace Tests
 			{
 				string[] s = Screens(p.Run(Boot + Settings + "seconds 2;" + Credits + Show + RightButton + Show
 					+ Highscores + Show + RightButton + Show));
-				Has(s[1], "\"RAYZ\"", "[UI_btn_next]");
+				Has(s[1], "\"- Game Design -\"", "[UI_btn_next]");
 				Assert.Contains("[UI_btn_play]", s[2]);
 				Assert.Contains("[UI_comingsoon]", s[3]);
 				Assert.DoesNotContain("[UI_btn_play]", s[3]);
@@ -111,6 +112,16 @@ namespace Tests
 				string[] s = Screens(p.Run(Boot + Play + "seconds 0.5;click 313 283;" + Show));
 				Assert.Contains("[UI_wheel_mobile]", s[1]);
 				Assert.DoesNotContain("Spectrum", s[1]);
+			}
+		}
+
+		[Fact]
+		public void Job6_AfterAnUpwardTurnAClickOpensThePackUnderThePointer()
+		{
+			using (var p = new PlayerRun())
+			{
+				File.WriteAllText(p.Prefs, "Package1Locked=0\n");
+				Assert.Contains("\"Spectrum : 0\"", p.Run(Boot + Play + "seconds 7;drag 600 600 600 300;seconds 8;" + PackSlot + Show));
 			}
 		}
 

@@ -5,7 +5,8 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>Playing a level (JOBS.md 7, 9, 10, 14, 15, 17, 19) and the rules it rests on, through the console player.</summary>
+	/// <summary>Playing a level: rays, pieces, events, victory, the level end and saved progress, and the rules it
+	/// rests on, through the console player.</summary>
 	public class PlayTests
 	{
 		// Boot, Play, open pack "Dawn" (under the wheel's slot) or "Spectrum" (the wheel turned one slot first).
@@ -30,29 +31,23 @@ namespace Tests
 		static int Count(string text, string part) { return Regex.Matches(text, Regex.Escape(part)).Count; }
 
 		[Fact]
-		public void Job7_9_LockedSlotStays_UnlockedLevelShowsObjectivesAndBonus_HelpBack_StartLaunchesTheRays()
+		public void Job9_UnlockedLevelShowsObjectivesAndBonus_StartLaunchesTheRays()
 		{
 			using (var p = new PlayerRun())
 			{
 				File.WriteAllText(p.Prefs, Unlocked("0002"));
-				string[] s = Run(p, Dawn + "click 599 116;frames 3;" + Show + Slot(2) + Show + "click 710 710;frames 2;screen;"
-					+ "click 96 928;frames 2;screen;click 62 950;frames 2;screen;" + Slot(2) + Start + Show);
-				Assert.Contains("\"Dawn : 0\"", s[1]);
-				Assert.DoesNotContain("Elem", s[2]);
-				Assert.Contains("\"Level 2\"", s[3]);
-				Assert.Contains("Texture (374,348,69,69) [UI_icon_Square_red]", s[3]);
-				Assert.Contains("Box (309,297,138,171) \"8\"", s[3]);
-				Assert.Contains("\"2500 points\"", s[3]);
-				Assert.Contains("ElemMirrorSimple(Clone) (1.00, 0.00, 3.00)", s[4]);
-				Assert.DoesNotContain("Ray(Clone)", s[4]);
-				Assert.Contains("[UI_glossaire]", s[5]);
-				Assert.Contains("\"Level 2\"", s[6]);
-				Assert.Contains("\"Dawn : 0\"", s[7]);
+				string[] s = Run(p, Dawn + Slot(2) + Show + Start + Show);
+				Assert.Contains("\"Level 2\"", s[1]);
+				Assert.Contains("Texture (374,348,69,69) [UI_icon_Square_red]", s[1]);
+				Assert.Contains("Box (309,297,138,171) \"8\"", s[1]);
+				Assert.Contains("\"2500 points\"", s[1]);
+				Assert.Contains("ElemMirrorSimple(Clone) (1.00, 0.00, 3.00)", s[2]);
+				Assert.DoesNotContain("Ray(Clone)", s[2]);
 				// In play: the red ray runs along the bottom row, 5 squares turn red (of 8 wanted), the score shows them.
-				Assert.Contains("\"5\"", s[8]);
-				Assert.Contains("\"/8\"", s[8]);
-				Assert.Contains("[UI_score]", s[8]);
-				Assert.Contains("line (0.00, 0.42, 0.00) (4.50, 0.42, 0.00) " + Red, s[9]);
+				Assert.Contains("\"5\"", s[3]);
+				Assert.Contains("\"/8\"", s[3]);
+				Assert.Contains("[UI_score]", s[3]);
+				Assert.Contains("line (0.00, 0.42, 0.00) (4.50, 0.42, 0.00) " + Red, s[4]);
 			}
 		}
 
@@ -154,7 +149,7 @@ namespace Tests
 		{
 			using (var p = new PlayerRun())
 			{
-				File.WriteAllText(p.Prefs, Unlocked("0007", "0011"));
+				File.WriteAllText(p.Prefs, "Package1Locked=0\n" + Unlocked("0007", "0011", "0022"));
 				string[] s = Run(p, Dawn + Slot(7) + Start + "scene;drag 255 297 427 641;seconds 1;scene;seconds 2;");
 				Assert.Contains("Cage(Clone) (0.00, 0.00, 4.00)", s[1]);
 				Assert.Contains("[UI_gfx_gauge_off]", s[1]);
@@ -174,6 +169,11 @@ namespace Tests
 				Assert.DoesNotContain("ElemWallSimple", s[2]);
 				Assert.Contains("line (0.00, 0.42, 3.00) (5.70, 0.42, 3.00) " + Yellow, s[2]);
 				Assert.Contains("[UI_gfx_active_on]", s[2]);
+
+				// Level 22: the lit trigger frees the caged target; the ray stopped inside the target lights it: victory.
+				s = Run(p, Spectrum + Slot(10) + Start + "drag 599 727 456 440;seconds 5;screen;");
+				Assert.Contains("Label (125,120,518,86) \"Level 10\"", s[1]);
+				Assert.Contains("[UI_badgeblue_on]", s[1]);
 			}
 		}
 

@@ -180,6 +180,8 @@ namespace UnityEngine
 			}
 			set { sharedMesh = m_Own = value; }
 		}
+		// A copy makes its own mesh on first use.
+		internal override Component CloneFor(GameObject go) { MeshFilter m = (MeshFilter)base.CloneFor(go); m.m_Own = null; return m; }
 	}
 
 	public class Renderer : Component
@@ -197,6 +199,8 @@ namespace UnityEngine
 			}
 			set { sharedMaterial = value; }
 		}
+		// A copy makes its own material on first use.
+		internal override Component CloneFor(GameObject go) { Renderer r = (Renderer)base.CloneFor(go); r.m_Own = null; return r; }
 		public bool isVisible
 		{
 			get
@@ -268,6 +272,8 @@ namespace UnityEngine
 		public void Play() { if (!m_Playing && time == 0 || clip == null || !loop && time >= clip.length) time = 0; m_Playing = clip != null; }
 		public void Stop() { m_Playing = false; time = 0; }
 		public void Pause() { m_Playing = false; }
+		// A copy is not playing.
+		internal override Component CloneFor(GameObject go) { AudioSource a = (AudioSource)base.CloneFor(go); a.Stop(); return a; }
 
 		// Time runs with the frames; a clip that is not looping stops at its end.
 		internal static void Advance()

@@ -257,10 +257,11 @@ namespace UnityEngine
 			return go;
 		}
 
-		// Scripts get their public fields copied; references inside the copied hierarchy
+		// Scripts get their public fields and enabled copied; references inside the copied hierarchy
 		// point at the copy.
 		static void CopyFields(Object from, Object to, Dictionary<Object, Object> map)
 		{
+			((MonoBehaviour)to).enabled = ((MonoBehaviour)from).enabled;
 			for (Type t = from.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
 				{

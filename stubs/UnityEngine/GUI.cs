@@ -86,7 +86,7 @@ namespace UnityEngine
 		internal static bool s_Used;
 		static List<Vector2> s_Offsets = new List<Vector2>();
 		static List<string> s_Drawn = new List<string>(), s_Last = new List<string>();
-		static int s_TextFieldIndex, s_Focused = -1;
+		static int s_TextFieldIndex, s_Focused = -1, s_Controls, s_Pressed;
 		static string s_Typed;
 
 		/// <summary>What the last frame drew, a line each.</summary>
@@ -102,6 +102,7 @@ namespace UnityEngine
 			s_Used = false;
 			s_Offsets.Clear();
 			s_TextFieldIndex = 0;
+			s_Controls = 0;
 			s_Last = s_Drawn;
 			s_Drawn = new List<string>();
 		}
@@ -110,7 +111,7 @@ namespace UnityEngine
 		{
 			s_Last = s_Drawn;
 			// A press held by a control (GUIUtility.hotControl, as Popup.List takes it) ends with its release.
-			if (s_MouseEvent == EventType.MouseUp) GUIUtility.hotControl = 0;
+			if (s_MouseEvent == EventType.MouseUp) GUIUtility.hotControl = s_Pressed = 0;
 		}
 
 		internal static Vector2 Offset
@@ -167,6 +168,15 @@ namespace UnityEngine
 			return r.Contains(LocalMouse());
 		}
 
+		// A click belongs to the control it was pressed on: counts the control, in drawing order (as the engine's control
+		// ids), takes a press inside it, and is true on the release of a click that was pressed on it.
+		static bool Pressed(Rect r)
+		{
+			int id = ++s_Controls;
+			if (Hit(r, EventType.MouseDown)) { s_Pressed = id; s_Used = true; }
+			return s_Pressed == id && s_MouseEvent == EventType.MouseUp;
+		}
+
 		public static void Label(Rect r, string text) { Label(r, new GUIContent(text), null); }
 		public static void Label(Rect r, string text, GUIStyle style) { Label(r, new GUIContent(text), style); }
 		public static void Label(Rect r, GUIContent content, GUIStyle style) { Record("Label", r, content.text, Picture(content, style, false)); }
@@ -183,7 +193,7 @@ namespace UnityEngine
 		public static bool Button(Rect r, GUIContent content, GUIStyle style)
 		{
 			Record("Button", r, content.text, Picture(content, style, false));
-			if (!Hit(r, EventType.MouseUp)) return false;
+			if (!Pressed(r) || !Hit(r, EventType.MouseUp)) return false;
 			s_Used = true;
 			return true;
 		}
@@ -192,7 +202,7 @@ namespace UnityEngine
 		public static bool Toggle(Rect r, bool value, GUIContent content, GUIStyle style)
 		{
 			Record("Toggle", r, (value ? "[x] " : "[ ] ") + content.text, Picture(content, style, value));
-			if (!Hit(r, EventType.MouseUp)) return value;
+			if (!Pressed(r) || !Hit(r, EventType.MouseUp)) return value;
 			s_Used = true;
 			return !value;
 		}
@@ -201,7 +211,7 @@ namespace UnityEngine
 		public static string TextField(Rect r, string text, int maxLength, GUIStyle style)
 		{
 			int index = s_TextFieldIndex++;
-			if (Hit(r, EventType.MouseUp)) { s_Focused = index; s_Used = true; }
+			if (Pressed(r) && Hit(r, EventType.MouseUp)) { s_Focused = index; s_Used = true; }
 			// A release elsewhere takes the focus away (else a field drawn later in its place would have it).
 			else if (index == s_Focused && s_MouseEvent == EventType.MouseUp) s_Focused = -1;
 			if (index == s_Focused && s_Typed != null)
@@ -218,12 +228,13 @@ namespace UnityEngine
 			int rows = (texts.Length + xCount - 1) / xCount;
 			float w = r.width / xCount, h = r.height / Math.Max(rows, 1);
 			int result = selected;
+			bool pressed = Pressed(r);
 			for (int i = 0; i < texts.Length; i++)
 			{
 				Rect cell = new Rect(r.x + (i % xCount) * w, r.y + (i / xCount) * h, w, h);
 				Record(i == selected ? "Selection*" : "Selection", cell, texts[i], null);
 				// The list a held press opened (Popup.List) takes the release over its entries.
-				if (Hit(cell, EventType.MouseUp, true)) { result = i; s_Used = true; }
+				if (pressed && Hit(cell, EventType.MouseUp, true)) { result = i; s_Used = true; }
 			}
 			return result;
 		}

@@ -145,8 +145,9 @@ namespace UnityEngine
 			}
 		}
 
-		// Separating axis test of two oriented boxes; boxes that touch or graze (by less than a millimetre, as a
-		// thin ray along a diagonal grazes the corners of the squares beside it) do not overlap.
+		// Separating axis test of two oriented boxes; boxes that touch or graze (by less than 0.00075: a thin ray along
+		// a diagonal grazes the corners of the squares beside it by its half width, 0.0005) do not overlap; a ray that
+		// LightSignal stops 0.001 inside the box it hit overlaps that box.
 		static bool Overlap(Vector3 ca, Vector3[] a, Vector3 ha, Vector3 cb, Vector3[] b, Vector3 hb)
 		{
 			List<Vector3> tests = new List<Vector3>(15);
@@ -167,7 +168,7 @@ namespace UnityEngine
 					ra += ha[i] * Math.Abs(Vector3.Dot(a[i], axis));
 					rb += hb[i] * Math.Abs(Vector3.Dot(b[i], axis));
 				}
-				if (Math.Abs(Vector3.Dot(d, axis)) >= ra + rb - 1e-3f) return false;
+				if (Math.Abs(Vector3.Dot(d, axis)) >= ra + rb - 7.5e-4f) return false;
 			}
 			return true;
 		}
