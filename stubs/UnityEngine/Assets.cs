@@ -56,8 +56,6 @@ namespace UnityEngine
 			GameObject go = new GameObject(e.GetProperty("name").GetString());
 			if (parent != null) { go.transform.m_Parent = parent; parent.m_Children.Add(go.transform); }
 			if (e.TryGetProperty("layer", out v)) go.layer = v.GetInt32();
-			if (e.TryGetProperty("tag", out v)) go.tag = v.GetString();
-			if (e.TryGetProperty("active", out v)) go.m_ActiveSelf = v.GetBoolean();
 			if (e.TryGetProperty("position", out v)) go.transform.localPosition = (Vector3)Convert(v, typeof(Vector3));
 			if (e.TryGetProperty("rotation", out v)) go.transform.localRotation = Quaternion.Euler((Vector3)Convert(v, typeof(Vector3)));
 			if (e.TryGetProperty("scale", out v)) go.transform.localScale = (Vector3)Convert(v, typeof(Vector3));
@@ -89,10 +87,8 @@ namespace UnityEngine
 		{
 			Type t = target.GetType();
 			FieldInfo f = t.GetField(member, BindingFlags.Instance | BindingFlags.Public);
-			if (f != null) { f.SetValue(target, Convert(value, f.FieldType)); return; }
-			PropertyInfo p = t.GetProperty(member, BindingFlags.Instance | BindingFlags.Public);
-			if (p == null) throw new ArgumentException("no member " + member + " on " + t.Name);
-			p.SetValue(target, Convert(value, p.PropertyType));
+			if (f == null) throw new ArgumentException("no member " + member + " on " + t.Name);
+			f.SetValue(target, Convert(value, f.FieldType));
 		}
 
 		static object Convert(JsonElement v, Type type)
@@ -124,14 +120,11 @@ namespace UnityEngine
 
 	public class Font : Object { }
 
-	public class Texture : Object
-	{
-		public int width, height;
-	}
+	public class Texture : Object { }
 
 	public class Texture2D : Texture
 	{
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height) { }
 
 		// Lays the textures out in a grid; each one's rect is in 0..1 units of the atlas.
 		public Rect[] PackTextures(Texture2D[] textures, int padding, int maximumAtlasSize)
@@ -149,7 +142,6 @@ namespace UnityEngine
 		public Color color = Color.white;
 		public Texture mainTexture;
 		public Vector2 mainTextureScale = new Vector2(1, 1);
-		public Vector2 mainTextureOffset;
 		public Material() { }
 		public Material(Material source)
 		{
@@ -157,7 +149,6 @@ namespace UnityEngine
 			color = source.color;
 			mainTexture = source.mainTexture;
 			mainTextureScale = source.mainTextureScale;
-			mainTextureOffset = source.mainTextureOffset;
 		}
 	}
 
@@ -214,11 +205,10 @@ namespace UnityEngine
 	public class LineRenderer : Renderer
 	{
 		public Vector3[] m_Positions = new Vector3[2];
-		public Color m_Start = Color.white, m_End = Color.white;
-		public float m_StartWidth = 1, m_EndWidth = 1;
+		public Color m_Start = Color.white;
 		public void SetPosition(int index, Vector3 position) { m_Positions[index] = position; }
-		public void SetWidth(float start, float end) { m_StartWidth = start; m_EndWidth = end; }
-		public void SetColors(Color start, Color end) { m_Start = start; m_End = end; }
+		public void SetWidth(float start, float end) { }
+		public void SetColors(Color start, Color end) { m_Start = start; }
 		internal override Component CloneFor(GameObject go)
 		{
 			LineRenderer l = (LineRenderer)base.CloneFor(go);
@@ -242,10 +232,6 @@ namespace UnityEngine
 	{
 		public string text = "";
 		public Color color = Color.white;
-		public Font font;
-		public int fontSize;
-		public TextAnchor anchor;
-		public Vector2 pixelOffset;
 		public Material material = new Material();
 	}
 
@@ -259,7 +245,6 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public float pitch = 1f;
 		public bool loop;
 		public float time;
 		bool m_Playing;
@@ -276,7 +261,7 @@ namespace UnityEngine
 			{
 				AudioSource a = c as AudioSource;
 				if (a == null || !a.m_Playing || a.m_Destroyed) continue;
-				a.time += Time.deltaTime * a.pitch;
+				a.time += Time.deltaTime;
 				if (a.time >= a.clip.length)
 				{
 					if (a.loop) a.time -= a.clip.length;

@@ -40,7 +40,6 @@ namespace UnityEngine
 				foreach (GameObject go in s_Objects.ToArray())
 					if (go.transform.parent == null && !go.m_DontDestroy) DestroyNow(go);
 				Purge();
-				Application.loadedLevelName = scene;
 				Action builder;
 				if (!SceneBuilders.TryGetValue(scene, out builder)) throw new ArgumentException("no scene " + scene);
 				builder();
@@ -304,7 +303,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
-		public static string loadedLevelName = "";
 		public static void LoadLevel(string name) { Engine.LoadLevel(name); }
 		public static void Quit() { Engine.QuitRequested = true; }
 		public static void OpenURL(string url) { Engine.Log("OpenURL " + url); }

@@ -8,10 +8,6 @@ namespace UnityEngine
 {
 	public enum EventType { MouseDown, MouseUp, MouseMove, MouseDrag, KeyDown, KeyUp, ScrollWheel, Repaint, Layout, Ignore, Used }
 	public enum FocusType { Native, Keyboard, Passive }
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
-	public enum ImagePosition { ImageLeft, ImageAbove, ImageOnly, TextOnly }
-	public enum TextClipping { Overflow, Clip }
 
 	public class Event
 	{
@@ -20,7 +16,6 @@ namespace UnityEngine
 		public EventType type { get { return GUI.s_Used ? EventType.Used : GUI.s_MouseEvent; } }
 		public EventType GetTypeForControl(int controlID) { return type; }
 		public Vector2 mousePosition { get { return GUI.LocalMouse(); } }
-		public void Use() { GUI.s_Used = true; }
 	}
 
 	public class GUIStyleState
@@ -31,41 +26,30 @@ namespace UnityEngine
 
 	public class GUIStyle
 	{
-		public string name = "";
-		public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState(), focused = new GUIStyleState();
-		public GUIStyleState onNormal = new GUIStyleState(), onHover = new GUIStyleState(), onActive = new GUIStyleState(), onFocused = new GUIStyleState();
-		public RectOffset border = new RectOffset(), padding = new RectOffset(), margin = new RectOffset(), overflow = new RectOffset();
+		public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState();
+		public GUIStyleState onNormal = new GUIStyleState(), onHover = new GUIStyleState();
+		public RectOffset padding = new RectOffset();
 		public Font font;
-		public int fontSize;
-		public FontStyle fontStyle;
 		public TextAnchor alignment;
-		public bool wordWrap, richText, stretchWidth, stretchHeight;
-		public TextClipping clipping;
-		public ImagePosition imagePosition;
-		public Vector2 contentOffset;
-		public float fixedWidth, fixedHeight;
+		public bool wordWrap;
 
 		public GUIStyle() { }
 		public GUIStyle(GUIStyle other)
 		{
-			name = other.name;
-			normal = Copy(other.normal); hover = Copy(other.hover); active = Copy(other.active); focused = Copy(other.focused);
-			onNormal = Copy(other.onNormal); onHover = Copy(other.onHover); onActive = Copy(other.onActive); onFocused = Copy(other.onFocused);
-			border = other.border; padding = other.padding; margin = other.margin; overflow = other.overflow;
-			font = other.font; fontSize = other.fontSize; fontStyle = other.fontStyle; alignment = other.alignment;
-			wordWrap = other.wordWrap; richText = other.richText; stretchWidth = other.stretchWidth; stretchHeight = other.stretchHeight;
-			clipping = other.clipping; imagePosition = other.imagePosition; contentOffset = other.contentOffset;
-			fixedWidth = other.fixedWidth; fixedHeight = other.fixedHeight;
+			normal = Copy(other.normal); hover = Copy(other.hover); active = Copy(other.active);
+			onNormal = Copy(other.onNormal); onHover = Copy(other.onHover);
+			padding = other.padding;
+			font = other.font; alignment = other.alignment;
+			wordWrap = other.wordWrap;
 		}
 		static GUIStyleState Copy(GUIStyleState s) { return new GUIStyleState { background = s.background, textColor = s.textColor }; }
-		public static implicit operator GUIStyle(string name) { return new GUIStyle { name = name }; }
+		public static implicit operator GUIStyle(string name) { return new GUIStyle(); }
 	}
 
 	public class GUIContent
 	{
 		public string text = "";
 		public Texture image;
-		public string tooltip = "";
 		public GUIContent() { }
 		public GUIContent(string text) { this.text = text; }
 		public GUIContent(Texture image) { this.image = image; }
@@ -78,7 +62,7 @@ namespace UnityEngine
 	{
 		public delegate void WindowFunction(int id);
 
-		public static Color color = Color.white, backgroundColor = Color.white, contentColor = Color.white;
+		public static Color color = Color.white;
 		public static bool enabled = true;
 		public static Matrix4x4 matrix = Matrix4x4.identity;
 

@@ -48,7 +48,6 @@ namespace UnityEngine
 		public int layer;
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -64,13 +63,6 @@ namespace UnityEngine
 		public bool activeInHierarchy
 		{
 			get { return m_ActiveSelf && (m_Transform.parent == null || m_Transform.parent.gameObject.activeInHierarchy); }
-		}
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-		public void SetActive(bool value)
-		{
-			bool was = activeInHierarchy;
-			m_ActiveSelf = value;
-			if (!was && activeInHierarchy && m_InScene) Engine.AwakeHierarchy(this);
 		}
 
 		public Component AddComponent(Type type)
@@ -113,12 +105,6 @@ namespace UnityEngine
 				if (!go.m_Destroyed && go.activeInHierarchy && go.name == name) return go;
 			return null;
 		}
-		public static GameObject FindWithTag(string tag)
-		{
-			foreach (GameObject go in Engine.s_Objects)
-				if (!go.m_Destroyed && go.activeInHierarchy && go.tag == tag) return go;
-			return null;
-		}
 	}
 
 	public class Component : Object
@@ -128,13 +114,11 @@ namespace UnityEngine
 		public Transform transform { get { return m_GameObject.transform; } }
 		public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
 		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
-		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return m_GameObject.GetComponent<T>(); }
 		public Renderer renderer { get { return m_GameObject.renderer; } }
 		public Collider collider { get { return m_GameObject.collider; } }
 		public AudioSource audio { get { return m_GameObject.audio; } }
 		public Camera camera { get { return m_GameObject.camera; } }
-		public GUIText guiText { get { return m_GameObject.guiText; } }
 
 		// A copy for Instantiate: stand-in components keep their settings.
 		internal virtual Component CloneFor(GameObject go)
@@ -210,14 +194,8 @@ namespace UnityEngine
 			}
 		}
 		public Transform root { get { return m_Parent == null ? this : m_Parent.root; } }
-		public int childCount { get { return m_Children.Count; } }
 		public Transform GetChild(int i) { return m_Children[i]; }
 		public IEnumerator GetEnumerator() { return new List<Transform>(m_Children).GetEnumerator(); }
-		public Transform Find(string name)
-		{
-			foreach (Transform t in m_Children) if (t.name == name) return t;
-			return null;
-		}
 
 		public Matrix4x4 localToWorldMatrix
 		{

@@ -47,8 +47,6 @@ namespace UnityEngine
 		static Dictionary<Collider, long> s_Ids = new Dictionary<Collider, long>();
 
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { return Raycast(ray.origin, ray.direction, out hit, distance, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray.origin, ray.direction, out hit, Mathf.Infinity, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance) { return Raycast(origin, direction, out hit, distance, DefaultRaycastLayers); }
 
 		// The nearest collider that the ray enters: one that holds the origin is not hit.
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int layerMask)
@@ -66,8 +64,6 @@ namespace UnityEngine
 				Vector3 centre, half;
 				col.WorldBox(out centre, axes, out half);
 				float tEnter = float.NegativeInfinity, tExit = float.PositiveInfinity;
-				int enterAxis = 0;
-				float enterSign = 1;
 				bool miss = false;
 				Vector3 d = centre - origin;
 				for (int i = 0; i < 3 && !miss; i++)
@@ -75,9 +71,8 @@ namespace UnityEngine
 					float e = Vector3.Dot(axes[i], d), f = Vector3.Dot(axes[i], direction);
 					if (Math.Abs(f) < 1e-9f) { if (Math.Abs(e) > half[i]) miss = true; continue; }
 					float t1 = (e - half[i]) / f, t2 = (e + half[i]) / f;
-					float sign = -Math.Sign(f);
 					if (t1 > t2) { float t = t1; t1 = t2; t2 = t; }
-					if (t1 > tEnter) { tEnter = t1; enterAxis = i; enterSign = sign; }
+					if (t1 > tEnter) tEnter = t1;
 					if (t2 < tExit) tExit = t2;
 					if (tEnter > tExit) miss = true;
 				}
@@ -87,7 +82,6 @@ namespace UnityEngine
 				hit.collider = col;
 				hit.distance = tEnter;
 				hit.point = origin + direction * tEnter;
-				hit.normal = axes[enterAxis] * enterSign;
 			}
 			return found;
 		}
