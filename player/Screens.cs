@@ -20,7 +20,7 @@ static class Screens
 		Camera cam = Camera.main;
 		foreach (GameObject go in Engine.Objects)
 		{
-			if (!go || !go.activeInHierarchy) continue;
+			if (!go) continue;
 			GUITexture gt = go.guiTexture;
 			if (gt && gt.enabled) Console.WriteLine(go.name + " GUITexture " + gt.pixelInset + " " + gt.color + (gt.texture ? " [" + gt.texture.name + "]" : ""));
 			GUIText tx = go.guiText;

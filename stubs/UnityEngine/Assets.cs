@@ -197,7 +197,7 @@ namespace UnityEngine
 			get
 			{
 				Camera c = Camera.main;
-				if (c == null || !enabled || !gameObject.activeInHierarchy) return false;
+				if (c == null || !enabled) return false;
 				Vector3 v = c.WorldToViewportPoint(transform.position);
 				return v.z > 0 && v.x > -0.05f && v.x < 1.05f && v.y > -0.05f && v.y < 1.05f;
 			}
@@ -290,7 +290,7 @@ namespace UnityEngine
 				foreach (Component c in Engine.s_Components)
 				{
 					Camera cam = c as Camera;
-					if (cam != null && !cam.m_Destroyed && cam.enabled && cam.gameObject.activeInHierarchy && cam.tag == "MainCamera") return cam;
+					if (cam != null && !cam.m_Destroyed && cam.enabled && cam.tag == "MainCamera") return cam;
 				}
 				return null;
 			}

@@ -76,7 +76,7 @@ namespace UnityEngine
 			Purge();
 		}
 
-		static bool Live(Behaviour b) { return !b.m_Destroyed && b.enabled && b.gameObject.activeInHierarchy; }
+		static bool Live(Behaviour b) { return !b.m_Destroyed && b.enabled; }
 
 		// The message is found on the most derived type that has one, public or not.
 		internal static MethodInfo FindMessage(Type type, string name)
@@ -130,7 +130,6 @@ namespace UnityEngine
 
 		internal static void AwakeHierarchy(GameObject go)
 		{
-			if (!go.activeInHierarchy) return;
 			foreach (Component c in go.m_Components.ToArray()) Awake(c);
 			foreach (Transform t in go.transform) AwakeHierarchy(t.gameObject);
 		}
@@ -147,7 +146,7 @@ namespace UnityEngine
 		static void StepCoroutine(Coroutine co, bool first)
 		{
 			if (co.m_Done) return;
-			if (co.m_Owner.m_Destroyed || !co.m_Owner.gameObject.activeInHierarchy) { co.m_Done = true; return; }
+			if (co.m_Owner.m_Destroyed) { co.m_Done = true; return; }
 			if (!first)
 			{
 				if (co.m_Wait is WaitForSeconds && Time.time + 1e-4f < co.m_ResumeTime) return;
@@ -230,7 +229,6 @@ namespace UnityEngine
 			map[src.transform] = go.transform;
 			go.layer = src.layer;
 			go.tag = src.tag;
-			go.m_ActiveSelf = src.m_ActiveSelf;
 			go.transform.localPosition = src.transform.localPosition;
 			go.transform.localRotation = src.transform.localRotation;
 			go.transform.localScale = src.transform.localScale;

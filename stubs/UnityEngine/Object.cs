@@ -40,7 +40,6 @@ namespace UnityEngine
 	public class GameObject : Object
 	{
 		internal List<Component> m_Components = new List<Component>();
-		internal bool m_ActiveSelf = true;
 		internal bool m_InScene;
 		internal bool m_DontDestroy;
 		Transform m_Transform;
@@ -60,10 +59,6 @@ namespace UnityEngine
 
 		public Transform transform { get { return m_Transform; } }
 		public GameObject gameObject { get { return this; } }
-		public bool activeInHierarchy
-		{
-			get { return m_ActiveSelf && (m_Transform.parent == null || m_Transform.parent.gameObject.activeInHierarchy); }
-		}
 
 		public Component AddComponent(Type type)
 		{
@@ -73,7 +68,7 @@ namespace UnityEngine
 			if (m_InScene)
 			{
 				Engine.Register(c);
-				if (activeInHierarchy) Engine.Awake(c);
+				Engine.Awake(c);
 			}
 			return c;
 		}
@@ -102,7 +97,7 @@ namespace UnityEngine
 		public static GameObject Find(string name)
 		{
 			foreach (GameObject go in Engine.s_Objects)
-				if (!go.m_Destroyed && go.activeInHierarchy && go.name == name) return go;
+				if (!go.m_Destroyed && go.name == name) return go;
 			return null;
 		}
 	}

@@ -14,7 +14,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (!enabled || m_Destroyed || m_Doomed || !gameObject.m_InScene || !gameObject.activeInHierarchy) return false;
+				if (!enabled || m_Destroyed || m_Doomed || !gameObject.m_InScene) return false;
 				for (Transform t = transform; t != null; t = t.parent) if (t.gameObject.m_Doomed) return false;
 				return true;
 			}
