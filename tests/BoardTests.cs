@@ -77,7 +77,7 @@ namespace Tests
 			Has(s[3], "[UI_glossaire]");
 			Has(s[4], "\"Level 1\"", "[UI_btn_help]");
 			Assert.DoesNotContain("glossaire", s[4]);
-			Assert.Equal(12, Regex.Matches(s[5], @"\[UI_level\d+\]").Count);
+			Assert.Equal(12, Count(s[5], @"\[UI_level\d+\]"));
 		}
 
 		[Fact]
@@ -185,7 +185,7 @@ namespace Tests
 			Has(s[6], "[UI_btn2_pause]");                          // resumed
 			Assert.DoesNotContain("pixel_darkblue", s[6]);
 			Has(s[7], "\"Level 9\"", "[UI_mirror1]");             // retry: the level starts again
-			Assert.Equal(12, Regex.Matches(s[8], @"\[UI_level\d+\]").Count);
+			Assert.Equal(12, Count(s[8], @"\[UI_level\d+\]"));
 			Has(s[9], "[UI_btn_play]");
 			Assert.DoesNotContain("[Menu_Bkg]", s[9]);             // the music stays off in the menu
 			Has(s[10], "MusicEnable=0", "SoundEnable=0");

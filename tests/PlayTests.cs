@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Tests.PlayerRun;
 
 namespace Tests
 {
@@ -27,8 +28,6 @@ namespace Tests
 			Assert.DoesNotContain("Exception", o);
 			return o.Split("--- ");
 		}
-
-		static int Count(string text, string part) { return Regex.Matches(text, Regex.Escape(part)).Count; }
 
 		[Fact]
 		public void Job9_UnlockedLevelShowsObjectivesAndBonus_StartLaunchesTheRays()
@@ -63,11 +62,11 @@ namespace Tests
 				Assert.Contains("line (0.00, 0.42, 2.00) (4.70, 0.42, 2.00) " + Red, s[1]);
 				Assert.Contains("[UI_gfx_active_on]", s[1]);
 				Assert.Contains("line (0.00, 0.42, 2.00) (0.97, 0.42, 2.00) " + Red, s[2]);
-				Assert.Equal(1, Count(s[2], Red));
+				Assert.Equal(1, Count(s[2], Regex.Escape(Red)));
 				Assert.DoesNotContain("[UI_gfx_active_on]", s[2]);
 				Assert.Contains("line (0.00, 0.42, 2.00) (4.70, 0.42, 2.00) " + Red, s[4]);
 				Assert.Contains("line (2.03, 0.42, 5.00) (2.03, 0.42, 0.30) " + Blue, s[4]);
-				Assert.Equal(2, Count(s[4], "[UI_gfx_active_on]"));
+				Assert.Equal(2, Count(s[4], Regex.Escape("[UI_gfx_active_on]")));
 				// The crossing at (2,2) is the multicolour badge goal, met; the score is shown.
 				Assert.Contains("[UI_icon_Crossing_multicolor]", s[3]);
 				Assert.Contains("[UI_gfx_valid]", s[3]);
@@ -103,7 +102,7 @@ namespace Tests
 				Assert.Contains("line (3.00, 0.42, 0.00) (3.00, 0.42, 1.70) " + Red, s[1]);
 				Assert.Contains("line (3.00, 0.42, 2.00) (0.30, 0.42, 2.00) " + Red, s[1]);
 				Assert.Contains("line (3.00, 0.42, 2.00) (5.70, 0.42, 2.00) " + Red, s[1]);
-				Assert.Equal(2, Count(s[1], "[UI_gfx_active_on]"));
+				Assert.Equal(2, Count(s[1], Regex.Escape("[UI_gfx_active_on]")));
 			}
 		}
 
