@@ -227,7 +227,8 @@ public class EditorManager : MonoBehaviour{
 	// Update is called once per frame
 	void Update ()
 	{
-		if (Input.anyKeyDown)
+		// keys typed into a text field are not editing commands
+		if (Input.anyKeyDown && GUIUtility.keyboardControl==0)
 		{
 			onKeyboardInput();
 		}
@@ -278,6 +279,7 @@ public class EditorManager : MonoBehaviour{
 			}
 			Rectangles.Add(11,m_oSquareRec);
 		}
+		else Rectangles.Remove(11);
 		if (Elem != null )
 		{
 			m_oElemRec=GUI.Window(10,m_oElemRec,DoElement,string.Empty);
@@ -287,6 +289,7 @@ public class EditorManager : MonoBehaviour{
 			}
 			Rectangles.Add(10,m_oElemRec);
 		}
+		else Rectangles.Remove(10);
 		if (LevelManager.CurrentLevel!=null&&LevelManager.CurrentLevel.LevelMap!=null)
 		{
 			m_oGroupRec=GUI.Window(12,m_oGroupRec,DoGroup,string.Empty);
@@ -1018,7 +1021,11 @@ public class EditorManager : MonoBehaviour{
 		
 		if(GUI.Button(new Rect(10, 110, 90, 20),"Save"))
 		{	
-			if(m_sLevelID.Length==4)
+			if(LevelManager.CurrentLevel==null)
+			{
+				m_sPopupErrorMessage="No level to save !";
+			}
+			else if(m_sLevelID.Length==4)
 			{
 				if(m_sLevelName.Length>0)
 				{
@@ -1055,7 +1062,10 @@ public class EditorManager : MonoBehaviour{
 		{	
 			init();
 			GameObject.Destroy(goSelect);
-			LevelManager.CurrentLevel.closeLevel();
+			if (LevelManager.CurrentLevel!=null)
+			{
+				LevelManager.CurrentLevel.closeLevel();
+			}
 			m_sLevelID="0001";
 			m_sLevelName=string.Empty;
 			m_sBonusScore="0";

@@ -432,8 +432,13 @@ public class ElemBasics : MonoBehaviour
         if (s.Empty)
         {
             // Instantiate runs Awake on the copy, which reinitialises its fields, so every setting
-            // is copied again afterwards.
+            // is copied again afterwards. The base and cage are held out of the copy: Start gives
+            // the clone its own base.
+            if (Base) Base.transform.parent = null;
+            if (Cage) Cage.transform.parent = null;
             _elem = (ElemBasics)Instantiate(this);
+            if (Base) Base.transform.parent = transform;
+            if (Cage) Cage.transform.parent = transform;
             _elem.Type = Type;
             _elem.Visible = Visible;
             _elem.IsMobile = bMobile;
@@ -936,16 +941,17 @@ public class ElemBasics : MonoBehaviour
     /// <param name="_bDo">Si l'élément doit etre activé et allumé(true) ou le contraire(false)</param>
     public virtual void activate(bool _bDo)
     {
+        bool bWasActive = IsActive;
         IsActive = _bDo;
         // Re-checks the derived state, so a hidden or disallowed piece adds no colour score even
-        // when asked to switch on.
-        if (IsActive)
+        // when asked to switch on; an active piece switched off takes its colour score back.
+        if (IsActive || bWasActive)
         {
             eColor color = LinkedSquare.m_oColor;
 
             if (color != eColor.grey)
             {
-                GlobalVariables.eventManager.addConditionScore(eEventConditionType.COLORELEM, 1, new List<int> { (int)Type });
+                GlobalVariables.eventManager.addConditionScore(eEventConditionType.COLORELEM, IsActive ? 1 : -1, new List<int> { (int)Type });
             }
         }
         // Switching off always puts a fresh cage on; switching on does not take it away.

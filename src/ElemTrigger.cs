@@ -77,6 +77,7 @@ public class ElemTrigger : ElemBasics {
         // that already fired.
         TexState.On = bState;
         TexState.Elem = this;
+        TexState.positionNear(transform.position);
     }
 
     public override void initialize() {

@@ -132,8 +132,8 @@ public class EventManager : Persistant
 				}
 				if( m_aoEventList.Count > 0)
 				{
+					// the loop's own step moves on to the event before it
 					m_aoEventList.RemoveAt(j);
-					j--;
 				}
 				else return;
 			}

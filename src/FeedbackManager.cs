@@ -31,7 +31,10 @@ public class FeedbackManager : MonoBehaviour {
         // called when the player select a trigger or an element of the group target of the trigger 
         removeAllTrigged(); // render to normal triggered elements
 
-        m_oTriggedGroup = _group;
+        // a copy of the group, so the trigger shown with it does not join the group itself
+        m_oTriggedGroup = new Group();
+        m_oTriggedGroup.Elements.AddRange(_group.Elements);
+        m_oTriggedGroup.Squares.AddRange(_group.Squares);
         m_oTriggedGroup.Elements.Add(_trigger);
         foreach (ElemBasics elem in m_oTriggedGroup.Elements)
         {
@@ -308,7 +311,7 @@ public class FeedbackManager : MonoBehaviour {
         }
         else
         {
-            float relativeStep = Mathf.Sin(m_fTimerCamera * Mathf.PI / 3.0f);
+            float relativeStep = Mathf.Sin(m_fTimerCamera * Mathf.PI / 2.0f);
 
             int zoom = m_iZoomCamera + (int)((GlobalVariables.cameraManager.MinZoom - m_iZoomCamera) * relativeStep);
 

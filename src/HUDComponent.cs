@@ -165,6 +165,8 @@ public class HUDComponent
             GUI.enabled = false;
         }
 
+        renderSelf();
+
         // On affiche les enfants par ordre de Zbuffer pour ne pas dépendre de l'ordre
         // arbitraire des enfants dans la liste.
 

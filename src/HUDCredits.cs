@@ -78,9 +78,9 @@ public class HUDCredits : HUDBase
 											fBaseLabelWidth,
 											fBaseLabelHeight );
 
-			// The badge is centred using the unscaled height, while its width is divided by
-			// fRatio, so it looks square on the real screen.
-			this.m_rBaseBadge = new Rect( fTotalWidth / 2f - fBaseLabelHeight / 2f,
+			// The badge's width is divided by fRatio, so it looks square on the real screen, and
+			// it is centred on that width.
+			this.m_rBaseBadge = new Rect( fTotalWidth / 2f - fBaseLabelHeight / fRatio / 2f,
 											this.m_rMirror.y + fMirrorHeight - fBaseLabelHeight,
 											fBaseLabelHeight / fRatio,
 											fBaseLabelHeight );

@@ -71,9 +71,8 @@ public class HUDSelectPack : HUDBase {
 											Quaternion.identity,
 											new Vector3(m_Scale, m_Scale, 1));
 		
-		// Integer division: with 7 packs the slot is 51 degrees, not 51.43, so slots do not cover
-		// the full circle. Zero packs would throw here.
-		fPackageAnglePart = 360/iPackageNumber;
+		// With 7 packs the slot is 51.43 degrees.
+		fPackageAnglePart = 360f/iPackageNumber;
 		fTargetAngleAfterRelease = fHalfPart = fPackageAnglePart/2;
 		// Starts at a quarter slot, not on slot 0's centre; the first release snaps it to
 		// fHalfPart.

@@ -58,7 +58,7 @@ public class HUDTutorial : HUDBase {
 		
 		float buttonWidth = screen_width/4;
 		float buttonHeight = buttonWidth*ratio;
-		m_rStartButton = new Rect (screen_width - buttonWidth, screen_height - buttonWidth, buttonWidth, buttonHeight);
+		m_rStartButton = new Rect (screen_width - buttonWidth, screen_height - buttonHeight, buttonWidth, buttonHeight);
 	}
 	
 	public override void doWindow(int windowID) {

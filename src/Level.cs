@@ -83,8 +83,8 @@ public class Level
 	public void SaveLevel() {
 		IXMLNode map = LevelMap.oFormatToXml() ;
 		
-		// Name is written unescaped, so quotes or angle brackets in it produce invalid XML.
-		string xmlText = "<level id=\"" + ID + "\" name=\"" + Name + "\" bonus=\"" + BonusScore + "\" >\n";
+		// The name is escaped, so quotes, ampersands or angle brackets in it stay valid XML.
+		string xmlText = "<level id=\"" + ID + "\" name=\"" + System.Security.SecurityElement.Escape(Name) + "\" bonus=\"" + BonusScore + "\" >\n";
 		xmlText += map.writeXMLstring(1);
 		xmlText += "</level>";
 		

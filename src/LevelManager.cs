@@ -196,6 +196,8 @@ public class LevelManager : MonoBehaviour
         {
           foreach(ElemBasics iter in GroupToRecompute.Elements)
           {
+            // Each moved element in turn selects the rays to relaunch.
+            DraggedElem = iter;
             // The list is copied because recomputing destroys rays and so changes IncomingRays
             // while it is being iterated.
             List<LightSignal> aoRayPriority = new List<LightSignal>(iter.IncomingRays);
@@ -257,11 +259,18 @@ public class LevelManager : MonoBehaviour
               {
                 cleanLevelFromRay(oTemp);
                 _aoRays.RemoveAt(j);
+                // The entries after j move down one place, the current ray too when it came after.
+                if(j < i)
+                  --i;
+                --j;
               }
               else if(oCurrentRay.IsChildrenOf(oTemp))
               {
                 cleanLevelFromRay(oCurrentRay);
                 _aoRays.RemoveAt(i);
+                // The current ray is gone: the next one has moved into its place.
+                --i;
+                break;
               }
                 
             }

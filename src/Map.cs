@@ -196,8 +196,8 @@ public class Map
     }
 
     /// <summary>
-    /// Elements are reset before the grid is erased. The contour wall objects are destroyed but
-    /// stay in ContourWalls, so a later drawContour adds to that list.
+    /// Elements are reset before the grid is erased. The contour wall objects are destroyed and
+    /// ContourWalls emptied, so a later drawContour starts a fresh list.
     /// </summary>
     public void reset()
     {
@@ -211,6 +211,7 @@ public class Map
         {
             UnityEngine.Object.Destroy(_go);
         }
+        ContourWalls.Clear();
         Width = 10;
         Length = 10;
     }
@@ -318,9 +319,8 @@ public class Map
                  new Vector3(((iWidth / 2) - fFixX), 0, -1), Quaternion.identity);
         oContourGo.transform.forward = new Vector3(1, 0, 0);
 
-        // sharedMaterial is one material for every wall instance, so the last side drawn sets the
-        // texture scale for all of them.
-        oContourGo.renderer.sharedMaterial.mainTextureScale = v2MaterialScaleCrossAxis;
+        // Each wall gets its own material, so each side keeps its own texture scale.
+        oContourGo.renderer.material.mainTextureScale = v2MaterialScaleCrossAxis;
         oContourGo.transform.localScale = vecScaleCrossAxis;
         ContourWalls.Add(oContourGo);
 
@@ -329,7 +329,7 @@ public class Map
                  new Vector3(-1, 0, ((iLength / 2) - fFixZ)), Quaternion.identity);
         oContourGo.transform.forward = new Vector3(0, 0, -1);
 
-        oContourGo.renderer.sharedMaterial.mainTextureScale = v2MaterialScaleCrossRayAxis;
+        oContourGo.renderer.material.mainTextureScale = v2MaterialScaleCrossRayAxis;
         oContourGo.transform.localScale = vecScaleCrossRayAxis;
         ContourWalls.Add(oContourGo);
 
@@ -339,7 +339,7 @@ public class Map
                  new Vector3(iWidth, 0, ((iLength / 2) - fFixZ)), Quaternion.identity);
         oContourGo.transform.forward = new Vector3(0, 0, 1);
 
-        oContourGo.renderer.sharedMaterial.mainTextureScale = v2MaterialScaleCrossRayAxis;
+        oContourGo.renderer.material.mainTextureScale = v2MaterialScaleCrossRayAxis;
         oContourGo.transform.localScale = vecScaleCrossRayAxis;
         ContourWalls.Add(oContourGo);
 
@@ -349,7 +349,7 @@ public class Map
                  new Vector3(((iWidth / 2) - fFixX), 0, iLength), Quaternion.identity);
         oContourGo.transform.forward = new Vector3(-1, 0, 0);
 
-        oContourGo.renderer.sharedMaterial.mainTextureScale = v2MaterialScaleCrossAxis;
+        oContourGo.renderer.material.mainTextureScale = v2MaterialScaleCrossAxis;
         oContourGo.transform.localScale = vecScaleCrossAxis;
         ContourWalls.Add(oContourGo);
     }

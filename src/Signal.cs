@@ -13,7 +13,7 @@ public class Signal : MonoBehaviour
     }
 
     // Methode unity
-    private void Start () 
+    private void Awake () 
     {
         // -1 marks an id not yet assigned.
         Id = -1;

@@ -70,7 +70,8 @@ namespace UnityEngine
 		internal static bool s_Used;
 		static List<Vector2> s_Offsets = new List<Vector2>();
 		static List<string> s_Drawn = new List<string>(), s_Last = new List<string>();
-		static int s_TextFieldIndex, s_Focused = -1, s_Controls, s_Pressed;
+		static int s_TextFieldIndex, s_Controls, s_Pressed;
+		internal static int s_Focused = -1;
 		static string s_Typed;
 
 		/// <summary>What the last frame drew, a line each.</summary>
@@ -265,6 +266,8 @@ namespace UnityEngine
 	{
 		static int s_NextId;
 		public static int hotControl;
+		// The focused text field (numbered from 1 in drawing order), 0 when none has the keyboard.
+		public static int keyboardControl { get { return GUI.s_Focused + 1; } }
 		public static int GetControlID(int hint, FocusType focus) { return ++s_NextId; }
 		// Turns what follows around that point of the current group or window, taken to the screen.
 		public static void RotateAroundPivot(float angle, Vector2 pivot)
