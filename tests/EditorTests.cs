@@ -78,16 +78,19 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job21_RefusesANewSizeThatIsNotANumber_AnIdOfOtherThan4Digits_AnEmptyName()
+		public void Job21_RefusesANewSizeThatIsNotANumber_AnIdOfOtherThan4Digits_AnEmptyName_ASaveWithNoLevel()
 		{
-			string o = Edit(New + Field1 + "abc" + Ok + "screen;click 429 557;frames 1;" + Load + Field1 + "12" + Ok + "screen;click 429 557;frames 1;"
+			// With no level yet, Save is refused and Close closes nothing.
+			string o = Edit(SaveAs("0042", "None") + "screen;click 429 557;frames 1;" + Close + "click 339 557;frames 1;"
+				+ New + Field1 + "abc" + Ok + "screen;click 429 557;frames 1;" + Load + Field1 + "12" + Ok + "screen;click 429 557;frames 1;"
 				+ Map43 + Save + Field1 + "99" + Ok + "screen;" + Field1 + "0099" + Ok + "screen;frames 1;scene", "", "0099");
 			string[] s = o.Split("--- screen");
-			Assert.Contains("\"values must be integer\"", s[1]);
-			Assert.Contains("\"the ID must have 4 digits\"", s[2]);
+			Assert.Contains("\"No level to save !\"", s[1]);
+			Assert.Contains("\"values must be integer\"", s[2]);
 			Assert.Contains("\"the ID must have 4 digits\"", s[3]);
-			Assert.Contains("\"The level must have a name !\"", s[4]);
-			Assert.Contains("Window (284,437,200,150) \"Save to level\"", s[4]);
+			Assert.Contains("\"the ID must have 4 digits\"", s[4]);
+			Assert.Contains("\"The level must have a name !\"", s[5]);
+			Assert.Contains("Window (284,437,200,150) \"Save to level\"", s[5]);
 			Assert.Equal("", Level(o, "0099").Split('\n', 2)[1]);
 		}
 
@@ -110,11 +113,23 @@ namespace Tests
 				+ "key Delete;click " + Sq(0, 1) + ";click 563 185;click " + Sq(2, 2) + ";key C;click " + Sq(1, 0) + ";frames 1;drag 683 375 683 395;frames 1;scene;"
 				+ SaveAs("0097", "Moves"), "", "0097");
 			Assert.Equal(3, Count(o.Split("--- scene")[1], "\nElemSource"));
+			Assert.Equal(3, Count(o.Split("--- scene")[1], "\nBaseSquare"));   // a clone has one base, its own
 			Assert.Contains("ElemSource(Clone) (2.00, 0.00, 2.00) screen (420,440) [Canon_yellow_128]", o.Split("--- scene")[2]);
 			string level = Level(o, "0097");
 			Assert.Equal(2, Count(level, "<element "));
 			Assert.Matches("<element id=\"0\" type=\"Source\" x=\"2\" y=\"0\" z=\"2\".* rayIntensity=\"2\" rayColor=\"yellow\"", level);
 			Assert.Matches("<element id=\"1\" type=\"Source\" x=\"1\" y=\"0\" z=\"0\".* rayIntensity=\"2\" rayColor=\"red\"", level);
+		}
+
+		[Fact]
+		public void Job22_KeysTypedIntoAFieldAreNotCommands_AClosedWindowNoLongerHoldsTheMapsClicks()
+		{
+			// Delete while the strength field has the keyboard; then on the selected piece; then a click where its window was.
+			string o = Edit(Map43 + Add(0, 0, 2) + "click 683 355;key Delete;frames 1;scene;click " + Sq(1, 0) + ";click " + Sq(0, 0)
+				+ ";key Delete;frames 1;scene;click 510 512;frames 1;screen");
+			Assert.Contains("\nElemSource", o.Split("--- scene")[1]);
+			Assert.DoesNotContain("\nElemSource", o.Split("--- scene")[2]);
+			Assert.Contains("\"Square( 3 , 1 ) - Groups \"", o.Split("--- screen")[1]);
 		}
 
 		[Fact]
@@ -185,11 +200,7 @@ namespace Tests
 		{
 			public static List<string> Shown = new List<string>();
 			public Panel(string name, Rect r, int z) : base(r) { Text = name; Zbuffer = z; }
-			public override void Display()
-			{
-				if (Rendered) Shown.Add(Text + (GUI.enabled ? "" : " disabled"));
-				base.Display();
-			}
+			protected override void renderSelf() { Shown.Add(Text + (GUI.enabled ? "" : " disabled")); }
 		}
 
 		[Fact]
@@ -213,7 +224,7 @@ namespace Tests
 			Assert.Equal(new Rect(192, 256, 192, 256), d1.DisplayRect);   // in percent of its parent's laid-out rect
 			Panel.Shown.Clear();
 			tools.Display();
-			Assert.Equal(new[] { "b", "a", "c", "c1 disabled" }, Panel.Shown);
+			Assert.Equal(new[] { "b", "a", "c disabled", "c1 disabled" }, Panel.Shown);   // each draws itself, then its children
 			Assert.True(GUI.enabled);
 			UnityEngine.Object.DestroyImmediate(tools.gameObject);
 		}
