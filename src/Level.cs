@@ -84,7 +84,7 @@ public class Level
 		IXMLNode map = LevelMap.oFormatToXml() ;
 		
 		// The name is escaped, so quotes, ampersands or angle brackets in it stay valid XML.
-		string xmlText = "<level id=\"" + ID + "\" name=\"" + System.Security.SecurityElement.Escape(Name) + "\" bonus=\"" + BonusScore + "\" >\n";
+		string xmlText = "<level id=\"" + ID + "\" name=\"" + XMLElement.escape(Name) + "\" bonus=\"" + BonusScore + "\" >\n";
 		xmlText += map.writeXMLstring(1);
 		xmlText += "</level>";
 		

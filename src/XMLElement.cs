@@ -119,7 +119,7 @@ public class XMLElement : IXMLNode
 		return xml.Append(indent + "</" + valueString + ">\n").ToString();
 	}
 	
-	private static string escape(string text)
+	public static string escape(string text)
 	{
 		return text.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;").Replace("\"", "&quot;");
 	}
