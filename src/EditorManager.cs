@@ -385,8 +385,8 @@ public class EditorManager : MonoBehaviour{
 			m_iFocusedWindow=4;
 		}
 		
-		string first="Level "+m_sLevelID+" : "+m_sLevelName;
-		GUI.Label(new Rect(20, 80, 180, 20),first);
+		string sTitle="Level "+m_sLevelID+" : "+m_sLevelName;
+		GUI.Label(new Rect(20, 80, 180, 20),sTitle);
 		GUI.Label(new Rect(20, 100, 180, 20),"Bonus Score : ");
 		m_sBonusScore=GUI.TextField(new Rect(110, 100, 80, 20),m_sBonusScore);
 		int i=-1;
@@ -411,10 +411,10 @@ public class EditorManager : MonoBehaviour{
 	void DoSquare(int windowID)
 	{	
 		ExpandReduceWindow(ref m_oSquareRec, ref m_bSquareOpened, m_iSquareSize);
-		string first="Square( "+Square.X+" , "+Square.Z+" ) - Groups ";
+		string sTitle="Square( "+Square.X+" , "+Square.Z+" ) - Groups ";
 		foreach (Group gp in Square.Groups)
-			first+=gp.Id+" ";
-		GUI.Label(new Rect(20, 0, 250, 20),first);
+			sTitle+=gp.Id+" ";
+		GUI.Label(new Rect(20, 0, 250, 20),sTitle);
 		
 		GUI.Label(new Rect(10, 30, 110, 20),"Visibility :");
 		Square.Visible=GUI.Toggle(new Rect(80, 30, 20, 20),Square.Visible,string.Empty);
@@ -528,8 +528,8 @@ public class EditorManager : MonoBehaviour{
 	void DoConditionEffect(int windowID)
 	{
 		int iCurrOffset = 85;
-		int iTmpOffset = 0;
-		int iTmp = 0;
+		int iTypeOffset = 0;
+		int iRowOffset = 0;
 		GameEvent evt=GlobalVariables.eventManager.EventList[m_iEventListIndex];
 		
 		string[] asCond=new string[evt.ConditionList.Count];
@@ -569,7 +569,7 @@ public class EditorManager : MonoBehaviour{
 				string[] asCondTypes=Enum.GetNames(typeof(eEventConditionType));
 				
 				iCurrOffset+=20;
-				iTmpOffset = iCurrOffset + 25; 
+				iTypeOffset = iCurrOffset + 25; 
 				if (m_iCondListIndex<0)
 				{
 					m_iCondListIndex=0;
@@ -581,30 +581,30 @@ public class EditorManager : MonoBehaviour{
 				}
 				
 				// score require for this condition
-				iTmp = iTmpOffset + 20;
-				GUI.Label(new Rect(10, iTmp, 90, 20),"Score :");
-				m_sCondTargetScore=GUI.TextField(new Rect(100, iTmp, 90, 20),m_sCondTargetScore);
+				iRowOffset = iTypeOffset + 20;
+				GUI.Label(new Rect(10, iRowOffset, 90, 20),"Score :");
+				m_sCondTargetScore=GUI.TextField(new Rect(100, iRowOffset, 90, 20),m_sCondTargetScore);
 				int iValue;
 				if (Int32.TryParse(m_sCondTargetScore, out iValue))
 					evt.ConditionList[m_iCondListIndex].TargetScore=iValue;
 				
 				// parameters for this condition
-				iTmp+=20;
+				iRowOffset+=20;
 				for (int i=0;i<m_asCondParam.Count;i++)
 				{
-					GUI.Label(new Rect(10, iTmp, 90, 20),"Param "+i+" :");
-					m_asCondParam[i]=GUI.TextField(new Rect(100, iTmp, 90, 20),m_asCondParam[i]);
+					GUI.Label(new Rect(10, iRowOffset, 90, 20),"Param "+i+" :");
+					m_asCondParam[i]=GUI.TextField(new Rect(100, iRowOffset, 90, 20),m_asCondParam[i]);
 					
 					if (Int32.TryParse(m_asCondParam[i], out iValue))
 					{
 						evt.ConditionList[m_iCondListIndex].ParameterList[i]=iValue;
 					}
-					iTmp+=20;
+					iRowOffset+=20;
 				}
 				
 				// this condition's type
-				GUI.Label(new Rect(10, iTmpOffset, 90, 20),"Type :");
-        		if(Popup.List (new Rect (100, iTmpOffset, 90, 20), ref m_bCondTypeListOpened ,ref m_iCondTypeListIndex, new GUIContent(asCondTypes[m_iCondTypeListIndex]), asCondTypes,plainBackground, selectInList)) 
+				GUI.Label(new Rect(10, iTypeOffset, 90, 20),"Type :");
+        		if(Popup.List (new Rect (100, iTypeOffset, 90, 20), ref m_bCondTypeListOpened ,ref m_iCondTypeListIndex, new GUIContent(asCondTypes[m_iCondTypeListIndex]), asCondTypes,plainBackground, selectInList)) 
         		{		
 					evt.ConditionList[m_iCondListIndex].Type=(eEventConditionType)m_iCondTypeListIndex;
 					m_asCondParam=new List<string>();
@@ -622,7 +622,7 @@ public class EditorManager : MonoBehaviour{
 					foreach (int param in evt.ConditionList[m_iCondListIndex].ParameterList)
 						m_asCondParam.Add(param.ToString());
 				}
-				iCurrOffset = iTmp - 20;
+				iCurrOffset = iRowOffset - 20;
 			}
 		}
 		
@@ -653,7 +653,7 @@ public class EditorManager : MonoBehaviour{
 				string[] asEffTypes=Enum.GetNames(typeof(eEffectType));
 				
 				iCurrOffset+=20;
-				iTmpOffset = iCurrOffset + 25;
+				iTypeOffset = iCurrOffset + 25;
 				
 				if (m_iEffListIndex<0)
 				{
@@ -666,29 +666,29 @@ public class EditorManager : MonoBehaviour{
 				}
 				
 				// this effect's score
-				iTmp = iTmpOffset + 20;
-				GUI.Label(new Rect(10, iTmp, 90, 20),"Score :");
-				m_sEffScore=GUI.TextField(new Rect(100, iTmp, 90, 20),m_sEffScore);
+				iRowOffset = iTypeOffset + 20;
+				GUI.Label(new Rect(10, iRowOffset, 90, 20),"Score :");
+				m_sEffScore=GUI.TextField(new Rect(100, iRowOffset, 90, 20),m_sEffScore);
 				int iValue;
 				if (Int32.TryParse(m_sEffScore, out iValue))
 					evt.EffectList[m_iEffListIndex].Score=iValue;
 				
 				// parameters for this effect
-				iTmp+=20;
+				iRowOffset+=20;
 				for (int i=0;i<m_asEffParam.Count;i++)
 				{
-					GUI.Label(new Rect(10, iTmp, 90, 20),"Param "+i+" :");
-					m_asEffParam[i]=GUI.TextField(new Rect(100, iTmp, 90, 20),m_asEffParam[i]);
+					GUI.Label(new Rect(10, iRowOffset, 90, 20),"Param "+i+" :");
+					m_asEffParam[i]=GUI.TextField(new Rect(100, iRowOffset, 90, 20),m_asEffParam[i]);
 					if (Int32.TryParse(m_asEffParam[i], out iValue))
 					{
 						evt.EffectList[m_iEffListIndex].ParameterList[i]=iValue;
 					}
-					iTmp+=20;
+					iRowOffset+=20;
 				}
 				
 				// this effect's type
-				GUI.Label(new Rect(10, iTmpOffset, 90, 20),"Type :");
-        		if(Popup.List (new Rect (100, iTmpOffset, 90, 20), ref m_bEffTypeListOpened ,ref m_iEffTypeListIndex, new GUIContent(asEffTypes[m_iEffTypeListIndex]), asEffTypes,plainBackground, selectInList)) 
+				GUI.Label(new Rect(10, iTypeOffset, 90, 20),"Type :");
+        		if(Popup.List (new Rect (100, iTypeOffset, 90, 20), ref m_bEffTypeListOpened ,ref m_iEffTypeListIndex, new GUIContent(asEffTypes[m_iEffTypeListIndex]), asEffTypes,plainBackground, selectInList)) 
         		{	
         			evt.EffectList[m_iEffListIndex].Type=(eEffectType)m_iEffTypeListIndex;
 					m_asEffParam=new List<string>();
@@ -711,10 +711,10 @@ public class EditorManager : MonoBehaviour{
 	void DoElement(int windowID)
 	{
 		ExpandReduceWindow(ref m_oElemRec, ref m_bElemOpened, m_iElemSize);
-		string first="Elem "+Elem.Id+" - Groups ";
+		string sTitle="Elem "+Elem.Id+" - Groups ";
 		foreach (Group gp in Elem.Groups)
-			first+=gp.Id+" ";
-		GUI.Label(new Rect(20, 0, 250, 20),first);
+			sTitle+=gp.Id+" ";
+		GUI.Label(new Rect(20, 0, 250, 20),sTitle);
 		
 		if  (GUI.Button(new Rect(10, 30, 110, 20),"Delete"))
 		{
@@ -1082,72 +1082,72 @@ public class EditorManager : MonoBehaviour{
 	void DoAdd(int windowID)
 	{
 		enableGUI(false);
-		string s=string.Empty;
+		string sPath=string.Empty;
 		eElemType etype=eElemType.WallSimple;
 		if(GUI.Button(new Rect(10, 20, 90, 20),"Double Mirror"))
 		{
-			s="Prefabs/ElemMirrorDouble";
+			sPath="Prefabs/ElemMirrorDouble";
 			etype=eElemType.MirrorDouble;
 		}
 		if(GUI.Button(new Rect(100, 20, 90, 20),"Simple Mirror"))
 		{
-			s="Prefabs/ElemMirrorSimple";
+			sPath="Prefabs/ElemMirrorSimple";
 			etype=eElemType.MirrorSimple;
 		}
 		if(GUI.Button(new Rect(10, 40, 90, 20),"Source"))
 		{
-			s="Prefabs/ElemSource";
+			sPath="Prefabs/ElemSource";
 			etype=eElemType.Source;
 		}
 		if(GUI.Button(new Rect(100, 40, 90, 20),"Target"))
 		{
-			s="Prefabs/ElemTarget";
+			sPath="Prefabs/ElemTarget";
 			etype=eElemType.Target;
 		}
 		if(GUI.Button(new Rect(10, 60, 90, 20),"Simple Wall"))
 		{
-			s="Prefabs/ElemWallSimple";
+			sPath="Prefabs/ElemWallSimple";
 			etype=eElemType.WallSimple;
 		}
 		if(GUI.Button(new Rect(100, 60, 90, 20),"Turn Wall"))
 		{
-			s="Prefabs/ElemWallTurn";
+			sPath="Prefabs/ElemWallTurn";
 			etype=eElemType.WallTurn;
 		}
 		if(GUI.Button(new Rect(10, 80, 90, 20),"Cross Wall"))
 		{
-			s="Prefabs/ElemWallCross";
+			sPath="Prefabs/ElemWallCross";
 			etype=eElemType.WallCross;
 		}
 		if(GUI.Button(new Rect(100, 80, 90, 20),"Trigger"))
 		{
-			s="Prefabs/ElemTrigger";
+			sPath="Prefabs/ElemTrigger";
 			etype=eElemType.Trigger;
 		}
 		if(GUI.Button(new Rect(10, 100, 90, 20),"Splitter 45"))
 		{
-			s="Prefabs/ElemSplitter45";
+			sPath="Prefabs/ElemSplitter45";
 			etype=eElemType.Splitter45;
 		}
 		if(GUI.Button(new Rect(100, 120, 90, 20),"Splitter 90"))
 		{
-			s="Prefabs/ElemSplitter90";
+			sPath="Prefabs/ElemSplitter90";
 			etype=eElemType.Splitter90;
 		}
 		if(GUI.Button(new Rect(100, 100, 90, 20),"Alterator"))
 		{
-			s="Prefabs/ElemAlterator";
+			sPath="Prefabs/ElemAlterator";
 			etype=eElemType.Alterator;
 		}
 		if(GUI.Button(new Rect(10, 120, 90, 20),"Prism"))
 		{
-			s="Prefabs/ElemPrism";
+			sPath="Prefabs/ElemPrism";
 			etype=eElemType.Prism;
 		}
 		
-		if(s.Length>0)
+		if(sPath.Length>0)
 		{
-			addElement(s, etype);
+			addElement(sPath, etype);
 			enableGUI(true);
 		}
 		
@@ -1186,7 +1186,7 @@ public class EditorManager : MonoBehaviour{
 		if(_go!=null)
 		{
 			Vector3 t=_go.transform.position+new Vector3(0,0.6f,0);
-			EditorManager.goSelect=(GameObject)GameObject.Instantiate(Resources.Load("Prefabs/SelectionVolume",typeof(GameObject)),t,Quaternion.identity);
+			goSelect=(GameObject)GameObject.Instantiate(Resources.Load("Prefabs/SelectionVolume",typeof(GameObject)),t,Quaternion.identity);
 		}
 	}
 	
@@ -1237,23 +1237,23 @@ public class EditorManager : MonoBehaviour{
 			case eElemType.WallSimple:
 			case eElemType.WallCross:
 			case eElemType.WallTurn:
-				ElemWall e2=(ElemWall)_Elem;
-				m_sRayIntensity = "" + e2.MaxRayIntensitySupported;
+				ElemWall oWall=(ElemWall)_Elem;
+				m_sRayIntensity = "" + oWall.MaxRayIntensitySupported;
 				break;
 				
 			case eElemType.Alterator:
-				ElemAlterator e3=(ElemAlterator)_Elem;
-				m_sRayIntensity = ""+e3.Alteration;
+				ElemAlterator oAlterator=(ElemAlterator)_Elem;
+				m_sRayIntensity = ""+oAlterator.Alteration;
 				break;
 			case eElemType.Prism:
-				ElemPrism e4=(ElemPrism)_Elem;
-				if(e4.OutColor.Equals(Color.red))
+				ElemPrism oPrism=(ElemPrism)_Elem;
+				if(oPrism.OutColor.Equals(Color.red))
 				{
 					m_iRayColorListIndex=1;				
-				}else if(e4.OutColor.Equals(Color.yellow))
+				}else if(oPrism.OutColor.Equals(Color.yellow))
 				{
 					m_iRayColorListIndex=2;
-				}else if(e4.OutColor.Equals(Tool.colorFromString("blue")))
+				}else if(oPrism.OutColor.Equals(Tool.colorFromString("blue")))
 				{
 					m_iRayColorListIndex=3;
 				}else
@@ -1262,21 +1262,21 @@ public class EditorManager : MonoBehaviour{
 				}
 				break;
 			case eElemType.Trigger:
-				ElemTrigger e5=(ElemTrigger)_Elem;
-				if(e5.ColorNeeded.Equals(Color.red))
+				ElemTrigger oTrigger=(ElemTrigger)_Elem;
+				if(oTrigger.ColorNeeded.Equals(Color.red))
 				{
 					m_iRayColorListIndex=1;				
-				}else if(e5.ColorNeeded.Equals(Color.yellow))
+				}else if(oTrigger.ColorNeeded.Equals(Color.yellow))
 				{
 					m_iRayColorListIndex=2;
-				}else if(e5.ColorNeeded.Equals(Tool.colorFromString("blue")))
+				}else if(oTrigger.ColorNeeded.Equals(Tool.colorFromString("blue")))
 				{
 					m_iRayColorListIndex=3;
 				}else
 				{
 					m_iRayColorListIndex=0;
 				}
-				m_sRayIntensity = ""+e5.IntensityNeeded;
+				m_sRayIntensity = ""+oTrigger.IntensityNeeded;
 				break;
 			default:
 				break;

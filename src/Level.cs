@@ -159,7 +159,7 @@ public class Level
 		{
 			// Links each trigger in the event to one group gathered from all Activate and Show
 			// effects of that event.
-			foreach (GameEvent gevt in (IEnumerable<GameEvent>)GlobalVariables.eventManager.EventList)
+			foreach (GameEvent gevt in GlobalVariables.eventManager.EventList)
 			{
 				if(gevt.ConditionList.Exists(c => c.Type == eEventConditionType.Trigger
 				                              	 || c.Type == eEventConditionType.TriggerOff))
@@ -168,8 +168,7 @@ public class Level
 				    List<Condition> condListe = gevt.ConditionList.FindAll(c => c.Type == eEventConditionType.Trigger
 				                                                              || c.Type == eEventConditionType.TriggerOff);
 					GameEffect eff = null;
-					Group grp = null ;
-					grp = new Group();
+					Group grp = new Group();
 					
 					foreach(GameEffect effAcc in gevt.EffectList)
 					{
@@ -193,7 +192,7 @@ public class Level
 							}
 							else
 							{
-								Group aff = new Group();
+								Group aff;
 								// When the group id is not found, TryGetValue leaves aff null and
 								// the loop below throws.
 								GlobalVariables.levelManager.Groups.TryGetValue(eff.ParameterList[0], out aff);
@@ -280,7 +279,7 @@ public class Level
 		int nb_objectifs = Objectives.Count;
 		m_aoObjectivesTexture = new Texture2D[nb_objectifs];
 		for(int i=0; i<nb_objectifs; ++i) {
-			Condition c = (Condition) Objectives[i];
+			Condition c = Objectives[i];
 			Texture2D t = null;
 			switch(c.Type) {
 			case eEventConditionType.ScoreColor:

@@ -21,12 +21,12 @@ public class LevelTable
 			// Level numbers are one-based, in XML order.
 			Level cur_level = new Level(str_id, i+1, m_oParentPackage);
 
-			XMLAttribute lvl_atts = (XMLAttribute) level_el.Attributes.Find(att => att.name == "tuto");
+			XMLAttribute tuto_att = level_el.Attributes.Find(att => att.name == "tuto");
 			// Find on a list of structs returns a default value, so a null name means no tuto
 			// attribute; a tuto without frames throws.
-			if(lvl_atts.name != null) {
-				XMLAttribute tut_frames = (XMLAttribute) level_el.Attributes.Find(att => att.name == "frames");
-				cur_level.setTuto(lvl_atts.value, int.Parse(tut_frames.value));
+			if(tuto_att.name != null) {
+				XMLAttribute tut_frames = level_el.Attributes.Find(att => att.name == "frames");
+				cur_level.setTuto(tuto_att.value, int.Parse(tut_frames.value));
 			}
 			
 			m_aoLevels.Add(cur_level);

@@ -7,9 +7,9 @@ using UnityEngine;
 /// </summary>
 public class Tool
 {
-	static Dictionary<string, int> _bContextDepObj = null;
-	static Dictionary<string, int> _bPlatformSwitchButton = null;
-	static Dictionary<string, int> _bPlatformSwitchImage = null;
+	static Dictionary<string, int> m_dicContextDepObj = null;
+	static Dictionary<string, int> m_dicPlatformSwitchButton = null;
+	static Dictionary<string, int> m_dicPlatformSwitchImage = null;
 	
 	/// <summary>
 	/// Exact, case-sensitive match. A null or unknown name gives North.
@@ -182,20 +182,14 @@ public class Tool
 	/// </summary>
 	public static eEventConditionType ConditionTypeFromString(string _str)
 	{
-		
-		eEventConditionType eType =(eEventConditionType) Enum.Parse(typeof(eEventConditionType), _str);
-		
-		return eType;
+		return (eEventConditionType) Enum.Parse(typeof(eEventConditionType), _str);
 	}
 	/// <summary>
 	/// The same parsing rules as ConditionTypeFromString apply.
 	/// </summary>
 	public static eEffectType EffectTypeFromString(string _str)
 	{
-		
-		eEffectType eType =(eEffectType) Enum.Parse(typeof(eEffectType), _str);
-		
-		return eType;
+		return (eEffectType) Enum.Parse(typeof(eEffectType), _str);
 	}
 	
 	public static int boolToInt(bool _bool)

@@ -4,10 +4,6 @@ public class ToolHUDManager : MonoBehaviour
 {
     private HUDComponent m_oMainHUDComponent;
 
-    public ToolHUDManager()
-    {
-    }
-
     private void Start()
     {
         // The root covers the screen size read at Start, so later screen resizes are not
