@@ -507,15 +507,15 @@ public class ElemBasics : MonoBehaviour
         // piece with neither gets none.
         if (bMobile)
         {
-            GameObject Base = Instantiate(Resources.Load("Prefabs/BaseSquare", typeof(GameObject)), transform.position, Quaternion.identity) as GameObject;
-            Base.transform.parent = transform;
-            this.Base = Base;
+            GameObject oBase = Instantiate(Resources.Load("Prefabs/BaseSquare", typeof(GameObject)), transform.position, Quaternion.identity) as GameObject;
+            oBase.transform.parent = transform;
+            Base = oBase;
         }
         else if (bRotate)
         {
-            GameObject Base = Instantiate(Resources.Load("Prefabs/BaseCircle", typeof(GameObject)), transform.position, Quaternion.identity) as GameObject;
-            Base.transform.parent = transform;
-            this.Base = Base;
+            GameObject oBase = Instantiate(Resources.Load("Prefabs/BaseCircle", typeof(GameObject)), transform.position, Quaternion.identity) as GameObject;
+            oBase.transform.parent = transform;
+            Base = oBase;
         }
     }
 
@@ -624,11 +624,9 @@ public class ElemBasics : MonoBehaviour
                 ((ElemTarget)this).TexState.On = false;
             }
 
-            List<LightSignal> rayList = new List<LightSignal>(LinkedSquare.CrossingRays);
-
             // More than one beam crossing the square counts as a split beam for that colour's
             // score; releaseElement subtracts it back.
-            if (rayList.Count > 1)
+            if (LinkedSquare.CrossingRays.Count > 1)
             {
                 GlobalVariables.eventManager.addConditionScore(eEventConditionType.SPLITTRAY, 1, new List<int> { (int)color });
             }
@@ -699,14 +697,14 @@ public class ElemBasics : MonoBehaviour
     /// <param name="_bActivate">Si il faut activer les capteurs</param>
     public void activateReceivers(bool _bActivate)
     {
-        foreach (Transform gameObjectTransform in gameObject.transform)
+        foreach (Transform child in gameObject.transform)
         {
-            Receiver receiver = gameObjectTransform.gameObject.GetComponent<Receiver>();
+            Receiver receiver = child.gameObject.GetComponent<Receiver>();
             if (receiver)
             {
                 // Enables the child's collider rather than the component, so a disabled receiver
                 // simply cannot be struck.
-                gameObjectTransform.collider.enabled = _bActivate;
+                child.collider.enabled = _bActivate;
             }
         }
     }
@@ -765,9 +763,9 @@ public class ElemBasics : MonoBehaviour
     /// <returns>élément créé à partir du XML</returns>
     public static ElemBasics oParseXml(XMLElement _oXmlElement)
     {
-        // Assumes a "type" attribute; without one Type is null and reading its value throws.
-        XMLAttribute Type = _oXmlElement.Attributes.Find(delegate (XMLAttribute att) { return att.name == "type"; });
-        eElemType eType = Tool.typeFromString(Type.value);
+        // Without a "type" attribute the value is null and the element is read as a Source.
+        XMLAttribute oTypeAttr = _oXmlElement.Attributes.Find(delegate (XMLAttribute att) { return att.name == "type"; });
+        eElemType eType = Tool.typeFromString(oTypeAttr.value);
 
         string path = "Prefabs/Elem" + eType;
 

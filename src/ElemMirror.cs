@@ -26,16 +26,16 @@ public class ElemMirror : ElemBasics
         Vector3 v = ComputeReflection(_oSourceEmitter);
         if (v != Vector3.zero)
         {
-            Emitter newe = (Emitter)Instantiate(Resources.Load("Prefabs/Emitter", typeof(Emitter)));
-            newe.transform.parent = transform;
-            newe.Father = this;
+            Emitter oNewEmitter = (Emitter)Instantiate(Resources.Load("Prefabs/Emitter", typeof(Emitter)));
+            oNewEmitter.transform.parent = transform;
+            oNewEmitter.Father = this;
 
-            newe.transform.forward = v;
+            oNewEmitter.transform.forward = v;
             // The new emitter starts at the hit point of this beam, pushed 1/256 unit outward so
             // the new beam does not hit this mirror again.
-            newe.transform.position = HitPoints[IncomingRays.IndexOf(_oSourceEmitter.AssociatedRay)] + v / 256f;
-            EmittersList.Add(newe);
-            newe.launchRay(_oSourceEmitter.AssociatedRay.Intensity, _oSourceEmitter.AssociatedRay.RayColor, _oSourceEmitter);
+            oNewEmitter.transform.position = HitPoints[IncomingRays.IndexOf(_oSourceEmitter.AssociatedRay)] + v / 256f;
+            EmittersList.Add(oNewEmitter);
+            oNewEmitter.launchRay(_oSourceEmitter.AssociatedRay.Intensity, _oSourceEmitter.AssociatedRay.RayColor, _oSourceEmitter);
         }
     }
 

@@ -69,7 +69,7 @@ public class Emitter : ElementIO {
         oNewLightSignal.Intensity = _nIntensity;
         oNewLightSignal.RayColor = _cColor;
 
-        oNewLightSignal.ParentRay = (LightSignal)_oIncomingRayEmitter.AssociatedRay;
+        oNewLightSignal.ParentRay = _oIncomingRayEmitter.AssociatedRay;
         // Records the parent–child link in both directions so the whole chain can be found from
         // the incoming ray.
         _oIncomingRayEmitter.AssociatedRay.ChildsRays.Add(oNewLightSignal);
@@ -85,7 +85,7 @@ public class Emitter : ElementIO {
             // For a splitter, several child rays share one parent; only the first of them is added
             // to the square, so a split is counted once.
             foreach(var varRay in Father.LinkedSquare.CrossingRays)
-                if(((LightSignal) varRay).ParentRay == oNewLightSignal.ParentRay){
+                if(varRay.ParentRay == oNewLightSignal.ParentRay){
                     bAdd = false;
                     break;
                 }

@@ -253,7 +253,6 @@ public class LightSignal : MonoBehaviour
 
         // Prochain point pointé par le rayon
         RaycastHit oHit;
-        oHit = new RaycastHit();
 
         // On ne prend en compte que le premier élément touché
         if (Physics.Raycast(Origin, Direction, out oHit, Mathf.Infinity, m_LayerMask))
@@ -273,7 +272,6 @@ public class LightSignal : MonoBehaviour
 	public Vector3 getContactPoint()
     {
         RaycastHit oHit;
-        oHit = new RaycastHit();
 
         if (Physics.Raycast(Origin, Direction, out oHit, Mathf.Infinity, m_LayerMask))
         {

@@ -7,13 +7,13 @@ public class Receiver : ElementIO
 
     public void RayCollision(Emitter _oSourceEmitter)
     {
-        eElemType elem = Father.Type;
+        eElemType eType = Father.Type;
         // Walls, triggers, alterators and targets play their own sounds, so the generic receiver
         // sound is skipped for them.
         if(!Father.IsWall && 
-          elem != eElemType.Trigger 
-            && elem != eElemType.Alterator 
-            && elem != eElemType.Target
+          eType != eElemType.Trigger 
+            && eType != eElemType.Alterator 
+            && eType != eElemType.Target
             )
             GlobalVariables.audioManager.playRandomSound ("Receiver_0", 5, Father.LinkedSquare.audio);
 

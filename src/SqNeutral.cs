@@ -23,11 +23,11 @@ public class SqNeutral : MonoBehaviour
     private GameObject m_oCrossingFX;
 
     //Group, whenever the square belongs to one
-    private IList<Group> m_nGroupIds;
+    private IList<Group> m_aoGroups;
     public IList<Group> Groups
     {
-        get { return m_nGroupIds; }
-        set { m_nGroupIds = value; }
+        get { return m_aoGroups; }
+        set { m_aoGroups = value; }
     }
 
     //To know whenever the square can be represented graphically
