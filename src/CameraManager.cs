@@ -6,22 +6,22 @@ using UnityEngine;
 /// </summary>
 public class CameraManager : Persistant
 {
-	private float m_nCurrentZoom;
+	private float m_fCurrentZoom;
 	public bool NeedUpdate { get; set; }
 	public int MaxZoom { get; set; }
 	public int MinZoom { get; set; }
 	public int StartZoom { get; set; }
 	public float CurrentZoom
 	{
-		get { return m_nCurrentZoom; }
+		get { return m_fCurrentZoom; }
 		set
 		{
 			// MaxZoom is passed as the lower bound, so it is expected to be the smaller field of
 			// view (closest zoom).
-			m_nCurrentZoom = Mathf.Clamp(value, MaxZoom, MinZoom);
+			m_fCurrentZoom = Mathf.Clamp(value, MaxZoom, MinZoom);
 			// Maps zoom to a scroll speed between 100 and 700; e.g. with MinZoom 60 and MaxZoom
 			// 20, a zoom of 40 gives (-20 / -20) * 700 = 700, so 800 - 700 = 100.
-			GlobalVariables.iScrollFactor
+			GlobalVariables.fScrollFactor
 				= 800 - Mathf.Clamp((((CurrentZoom - MinZoom) / ((MaxZoom - MinZoom) / 2)) * 700), 100, 700);
 			NeedUpdate = true;
 		}

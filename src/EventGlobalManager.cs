@@ -10,11 +10,6 @@ public class EventGlobalManager
 	EventManager
 {
 	
-	public EventGlobalManager()
-	: base()
-	{
-		
-	}
 	
 	/// <summary>
 	/// Takes over the event list and queued conditions of any earlier global manager, then destroys

@@ -146,8 +146,7 @@ public class EventManager : Persistant
 	/// </summary>
 	private void renewEvent( GameEvent _oEvent )
 	{	// Reset current scores to zero.
-		GameEvent theEvent = _oEvent;
-		GameEffect theEffect = theEvent.EffectList.Find( eff => eff.Type == eEffectType.RenewEvent );
+		GameEffect theEffect = _oEvent.EffectList.Find( eff => eff.Type == eEffectType.RenewEvent );
 		int count = theEffect.Score;
 		
 		// Checking renew states
@@ -155,9 +154,9 @@ public class EventManager : Persistant
 		{
 			if ( count > 0 )
 				theEffect.Score = count - 1;
-			foreach( Condition cond in theEvent.ConditionList )
+			foreach( Condition cond in _oEvent.ConditionList )
 				cond.CurrentScore = 0;
-			addEvent( theEvent );
+			addEvent( _oEvent );
 		}
 	}
 	

@@ -89,7 +89,7 @@ public class FeedbackManager : MonoBehaviour {
     private void feedbackTriggedGroup()
     {
         // player see a continue feedback for your triggered group
-        if (!System.Object.ReferenceEquals(m_oTriggedGroup.Elements, null))
+        if (m_oTriggedGroup.Elements != null)
         {
             float alpha = 1;
             if (fTrigTimer < 0.5f)

@@ -167,9 +167,9 @@ public class GameEvent
 					}
 				}
 				// Fill effect parameters
-				foreach ( XMLElement oAtt in oElement.Children )
+				foreach ( XMLElement oParam in oElement.Children )
 				{
-					oParamList.Add( int.Parse( oAtt.value ) );
+					oParamList.Add( int.Parse( oParam.value ) );
 				}
 				oEvent.EffectList.Add( new GameEffect( oType , iScore , oParamList ) );
 			}

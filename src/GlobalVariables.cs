@@ -26,7 +26,7 @@ public class GlobalVariables : Persistant
 	/// Zoom bounds are used as stored: iMaxZoom is smaller than iMinZoom, so any code that clamps
 	/// with them must not assume min &lt;= max.
 	/// </summary>
-	public static float iScrollFactor = 800f;
+	public static float fScrollFactor = 800f;
 	public static int iMaxZoom = 40;
 	public static int iMinZoom = 100;
 	
@@ -185,9 +185,5 @@ public class GlobalVariables : Persistant
 		initPowerTex();
 		initStateTex();
 		initScoreValues();
-		
-		if( !GlobalVariables.bGlobalEditor && GlobalVariables.resourcesLoader != null )
-		{
-		}
 	}
 }

@@ -85,10 +85,10 @@ public class InputManager : Persistant
     // passes over a HUD panel keeps moving the board element.
     if (!ScrollMode && !DraggedElement)
     {
-      eHUDType iCurrentHud = HudManager.CurrentHUDDisplayed;
+      eHUDType eCurrentHud = HudManager.CurrentHUDDisplayed;
 
 
-      if (iCurrentHud == eHUDType.InGame)
+      if (eCurrentHud == eHUDType.InGame)
       {
         if (HudManager.PlayerInteractingWithHUD || HudManager.IsScreenPointOverGUI(Input.mousePosition.x, Input.mousePosition.y))
         {
@@ -96,12 +96,12 @@ public class InputManager : Persistant
           return;
         }
       }
-      else if (iCurrentHud == eHUDType.SelectPack)
+      else if (eCurrentHud == eHUDType.SelectPack)
       {
         onMenuMouseInput();
         return;
       }
-      else if (iCurrentHud != eHUDType.InGame)
+      else if (eCurrentHud != eHUDType.InGame)
       {
         return;
       }
@@ -140,12 +140,12 @@ public class InputManager : Persistant
 
     int iNewSqX = Mathf.RoundToInt (cursorPos.x);
     int iNewSqZ = Mathf.RoundToInt (cursorPos.z);
-    SqNeutral sqEmpty = oMap.Grid[iNewSqX,iNewSqZ];
+    SqNeutral sqTarget = oMap.Grid[iNewSqX,iNewSqZ];
 
     // Only empty squares become the drop target. Over an occupied square the last empty target is
     // kept.
-    if (sqEmpty.Empty)
-      TargetSquare = sqEmpty;
+    if (sqTarget.Empty)
+      TargetSquare = sqTarget;
 
   }
 
@@ -331,13 +331,13 @@ public class InputManager : Persistant
         CameraManager oCamManager = GlobalVariables.cameraManager;
         // The screen delta is scaled down to world units. Screen Y drives world Z. The camera is
         // clamped one square inside the map edges.
-        Vector3 vToAdd = (ScrollStartPoint - Input.mousePosition) / GlobalVariables.iScrollFactor;
+        Vector3 vToAdd = (ScrollStartPoint - Input.mousePosition) / GlobalVariables.fScrollFactor;
         ScrollStartPoint = Input.mousePosition;
 
         Map oMap = LevelManager.CurrentLevel.LevelMap;
-        Vector3 temp = oCamManager.transform.position;
+        Vector3 vCamPos = oCamManager.transform.position;
 
-        oCamManager.transform.position = new Vector3(Mathf.Clamp(temp.x + vToAdd.x, 1, oMap.Width - 2), temp.y, Mathf.Clamp(temp.z + vToAdd.y, 1, oMap.Length - 2));
+        oCamManager.transform.position = new Vector3(Mathf.Clamp(vCamPos.x + vToAdd.x, 1, oMap.Width - 2), vCamPos.y, Mathf.Clamp(vCamPos.z + vToAdd.y, 1, oMap.Length - 2));
       }
       else if(DraggedElement)
       {
@@ -376,9 +376,9 @@ public class InputManager : Persistant
   private void onMenuMouseInput()
   {
     HUDManager oHuds = HudManager;
-    eHUDType iCurrentHud = oHuds.CurrentHUDDisplayed;
+    eHUDType eCurrentHud = oHuds.CurrentHUDDisplayed;
 
-    if (iCurrentHud == eHUDType.SelectPack)
+    if (eCurrentHud == eHUDType.SelectPack)
     {
       float fY = Input.mousePosition.y;
       HUDSelectPack oHud = (HUDSelectPack)oHuds.HUDS[eHUDType.SelectPack];

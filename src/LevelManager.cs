@@ -250,21 +250,21 @@ public class LevelManager : MonoBehaviour
         {
           for(int j = 0; j < _aoRays.Count; ++j)
           {
-            LightSignal oTemp = _aoRays[j];
+            LightSignal oOtherRay = _aoRays[j];
 
-            if(oTemp && i != j)
+            if(oOtherRay && i != j)
             {
 
-              if(oCurrentRay.IsParentOf(oTemp))
+              if(oCurrentRay.IsParentOf(oOtherRay))
               {
-                cleanLevelFromRay(oTemp);
+                cleanLevelFromRay(oOtherRay);
                 _aoRays.RemoveAt(j);
                 // The entries after j move down one place, the current ray too when it came after.
                 if(j < i)
                   --i;
                 --j;
               }
-              else if(oCurrentRay.IsChildrenOf(oTemp))
+              else if(oCurrentRay.IsChildrenOf(oOtherRay))
               {
                 cleanLevelFromRay(oCurrentRay);
                 _aoRays.RemoveAt(i);
@@ -456,16 +456,16 @@ public class LevelManager : MonoBehaviour
   /// </summary>
   public void firstRay()
   {
-    GameEvent oFirstRay = new GameEvent();
-    oFirstRay.RequireAll = true;
-    oFirstRay.ConditionList.Add(new Condition(eEventConditionType.None, 0, 0, new List<int>()));
+    GameEvent oScoreEvent = new GameEvent();
+    oScoreEvent.RequireAll = true;
+    oScoreEvent.ConditionList.Add(new Condition(eEventConditionType.None, 0, 0, new List<int>()));
 
     foreach (eElemType iterType in Enum.GetValues(typeof(eElemType)))
     {
       if (iterType != eElemType.Dampener && iterType != eElemType.Hole && iterType != eElemType.SplitMirror)
       {
         Condition condition = new Condition(eEventConditionType.ScoreObject, 0, 0, new List<int>() { (int)iterType });
-        oFirstRay.ConditionList.Add(condition);
+        oScoreEvent.ConditionList.Add(condition);
         objects.Add(condition);
       }
     }
@@ -475,7 +475,7 @@ public class LevelManager : MonoBehaviour
       if (iterColor != eColor.white)
       {
         Condition condition = new Condition(eEventConditionType.ScoreColor, 0, 0, new List<int>() { (int)iterColor });
-        oFirstRay.ConditionList.Add(condition);
+        oScoreEvent.ConditionList.Add(condition);
         colors.Add(condition);
       }
     }
@@ -485,7 +485,7 @@ public class LevelManager : MonoBehaviour
       if (iterColor != eColor.white)
       {
         Condition condition = new Condition(eEventConditionType.ScoreCrossing, 0, 0, new List<int>() { (int)iterColor });
-        oFirstRay.ConditionList.Add(condition);
+        oScoreEvent.ConditionList.Add(condition);
         // The multicolour count scores as multi-crossing. Other colours score as single
         // crossings.
         if (iterColor != eColor.multicolor)
@@ -499,11 +499,11 @@ public class LevelManager : MonoBehaviour
       }
     }
 
-    Condition oLastRay = new Condition(eEventConditionType.ScoreWall, 0, 0, new List<int>());
-    oFirstRay.ConditionList.Add(oLastRay);
-    wall = oLastRay;
+    Condition oWallCondition = new Condition(eEventConditionType.ScoreWall, 0, 0, new List<int>());
+    oScoreEvent.ConditionList.Add(oWallCondition);
+    wall = oWallCondition;
 
-    GlobalVariables.eventManager.addEvent(oFirstRay);
+    GlobalVariables.eventManager.addEvent(oScoreEvent);
     LevelManager.ComputeRays();
   }
 }

@@ -114,17 +114,17 @@ public class Map
 	/// </summary>
 	public static Map oParseXml(XMLElement _oXmlMap) //_oXmlMap there must be the whole map node. (from <map to </map> 
 	{
-        Map root = new Map();
+        Map oMap = new Map();
         //set attribute of the map node
         foreach(XMLAttribute oMapAttribute in _oXmlMap.Attributes)
         {
             if (String.Equals(oMapAttribute.name, "width"))
             {
-                root.Width = int.Parse(oMapAttribute.value);
+                oMap.Width = int.Parse(oMapAttribute.value);
             }
             else if (String.Equals(oMapAttribute.name, "length"))
             {
-                root.Length = int.Parse(oMapAttribute.value);
+                oMap.Length = int.Parse(oMapAttribute.value);
             }
             else
             {
@@ -134,13 +134,13 @@ public class Map
 
         // Contour walls are drawn before the grid exists, so they depend only on the parsed width
         // and length.
-        root.drawContour();
+        oMap.drawContour();
         
         //parsing square grid
         XMLElement oGridNode = (XMLElement)_oXmlMap.Children.Find(att => String.Compare(att.value,"grid") == 0);
 
 		// 2 first "for" to load the grid
-		root.Grid = new SqNeutral[root.Width, root.Length]; // construction du tableau
+		oMap.Grid = new SqNeutral[oMap.Width, oMap.Length]; // construction du tableau
 		
 	    // Any cell with no square node stays null; eraseGrid copes with null cells.
 	    foreach(XMLElement oSquareNode in oGridNode.Children )
@@ -153,12 +153,12 @@ public class Map
 
             // The square is placed by its own saved X and Z, not by its order in the file, so a
             // square outside Width by Length throws here.
-            root.Grid[x, y] = oParsedSquare;
+            oMap.Grid[x, y] = oParsedSquare;
 		}
         // The grid and events nodes are taken out of the input node so that the loop below parses
         // only element nodes. The caller's XML node is changed by this.
         _oXmlMap.Children.Remove(oGridNode);
-        GlobalVariables.cameraManager.centerOnMap(root.Width, root.Length);
+        GlobalVariables.cameraManager.centerOnMap(oMap.Width, oMap.Length);
 
         //Create events
         GlobalVariables.eventManager.clear();
@@ -178,9 +178,9 @@ public class Map
         foreach (XMLElement oElementNode in _oXmlMap.Children)
         {
             ElemBasics newElement = ElemBasics.oParseXml(oElementNode);
-            root.ElementList.Add(newElement);
+            oMap.ElementList.Add(newElement);
         }
-        return root;	
+        return oMap;	
 	}	
 
     /********************************************************

@@ -6,10 +6,6 @@ public class SaveManager : Persistant
   // ===========================================================
   // CLASS FUNCTIONS
   // ===========================================================
-  public SaveManager()
-  {
-
-  }
 
 	// Use this for initialization
 	public void Start ()
