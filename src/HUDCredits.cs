@@ -137,7 +137,7 @@ public class HUDCredits : HUDBase
 	public override void doWindow( int windowID )
 	{
 		//Mirror
-		GUI.DrawTexture( this.m_rMirror, (Texture)this.m_MirrorTexture );
+		GUI.DrawTexture( this.m_rMirror, this.m_MirrorTexture );
 		// Scrolls at 70 native units per second. The position is never reset, so the scroll
 		// continues from where it was if the window is shown again.
 		this.m_rBaseLabel.y -= Time.deltaTime * 70;
@@ -160,7 +160,7 @@ public class HUDCredits : HUDBase
 				GUI.DrawTexture( new Rect( this.m_rBaseBadge.x, 
 			                          this.m_rBaseLabel.y + i * this.m_rBaseLabel.height,
 			                          this.m_rBaseBadge.width,
-			                          this.m_rBaseBadge.height ), (Texture)m_BadgeTex );
+			                          this.m_rBaseBadge.height ), m_BadgeTex );
 
 			}
 			else
@@ -181,7 +181,7 @@ public class HUDCredits : HUDBase
 		if( bHasReachedTop == true )
 			GlobalVariables.HUDManager.CurrentHUDDisplayed = eHUDType.MainMenu;
 
-		GUI.DrawTexture( this.m_rTitle, (Texture)this.m_TitleTex );
+		GUI.DrawTexture( this.m_rTitle, this.m_TitleTex );
 
 		if( GUI.Button( this.m_rNextButton, string.Empty, this.m_NextButtonStyle ) )
 		{

@@ -147,7 +147,7 @@ public class HUDDemoWeb : HUDBase
 
 	public override void doWindow( int windowID )
 	{
-		GUI.DrawTexture( this.m_rMirror, (Texture)this.m_MirrorTexture );
+		GUI.DrawTexture( this.m_rMirror, this.m_MirrorTexture );
 
 		this.drawLabelWithBorder( this.m_rTitle, "Play Rayz on mobile now!" );
 

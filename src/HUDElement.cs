@@ -44,22 +44,22 @@ public class HUDElement : HUDBase
     {
         var wMargin = this.m_fWidth / 2;
         var hMargin = -this.m_fHeight / 2;
-        var positionInGUISpace = Camera.main.WorldToScreenPoint(Element.transform.position);
+        var positionOnScreen = Camera.main.WorldToScreenPoint(Element.transform.position);
         // Screen y runs upward while GUI y runs downward, so the y value is flipped and then the
         // window is centred on the element.
-        var positionInWindow = new Rect(positionInGUISpace.x - wMargin, Screen.height - positionInGUISpace.y + hMargin, m_fWidth, m_fHeight);
+        var windowRect = new Rect(positionOnScreen.x - wMargin, Screen.height - positionOnScreen.y + hMargin, m_fWidth, m_fHeight);
 
         this.rect = new Rect();
         //compute for texture element
-        var rTextureSize = 40;
-        m_rCursorTexture = new Rect(positionInWindow.width / 2 - rTextureSize / 2, 0, rTextureSize, rTextureSize);
+        var cursorSize = 40;
+        m_rCursorTexture = new Rect(windowRect.width / 2 - cursorSize / 2, 0, cursorSize, cursorSize);
 
         // The ring is 150 - 20 = 130 wide and centred, which leaves room for the 40px cursor at
         // the top edge.
-        var toSubstract = positionInWindow.width - rTextureSize / 2;
-        m_rRotationBackTexture = new Rect(positionInWindow.width / 2 - toSubstract / 2, positionInWindow.height / 2 - toSubstract / 2, toSubstract, toSubstract);
+        var ringSize = windowRect.width - cursorSize / 2;
+        m_rRotationBackTexture = new Rect(windowRect.width / 2 - ringSize / 2, windowRect.height / 2 - ringSize / 2, ringSize, ringSize);
 
-        GUI.Window(WindowId, positionInWindow, doWindow, string.Empty, m_oHUDManager.m_InGameStyle);
+        GUI.Window(WindowId, windowRect, doWindow, string.Empty, m_oHUDManager.m_InGameStyle);
     }
 
     public override void doWindow(int windowID)

@@ -59,33 +59,33 @@ public class HUDGlossary : HUDBase {
 	}
 	
 	public void initRectangles() {
-		float g_fWidth = fNativeScreenWidth;
-		float g_fHeight = fNativeScreenHeight;
+		float fWidth = fNativeScreenWidth;
+		float fHeight = fNativeScreenHeight;
 		// Heights are multiplied by this ratio so square art keeps its shape when the real aspect
 		// ratio differs from the native one.
 		float fScaleRatio = fRealRatio / fNativeRatio;
 		
-		float panelWidth = g_fWidth * 0.9f ;
+		float panelWidth = fWidth * 0.9f ;
 		// Panel is 90% of the width and 1.5 times as tall before scaling, centred on screen; with
 		// width 320 and ratio 1 that is 288 by 432.
 		float panelHeight = panelWidth * 1.5f * fScaleRatio ;
-		m_rPanel = new Rect (g_fWidth / 2.0f - panelWidth / 2.0f, g_fHeight / 2.0f - panelHeight / 2.0f,
+		m_rPanel = new Rect (fWidth / 2.0f - panelWidth / 2.0f, fHeight / 2.0f - panelHeight / 2.0f,
 		                     panelWidth, panelHeight) ;
 		
 		float mirrorSize = panelWidth ;
 		float mirrorHeight = panelHeight ;
-		m_rMirror = new Rect (g_fWidth / 2.0f - mirrorSize / 2.0f, g_fHeight / 2.0f - mirrorHeight / 2.0f,
+		m_rMirror = new Rect (fWidth / 2.0f - mirrorSize / 2.0f, fHeight / 2.0f - mirrorHeight / 2.0f,
 		                     mirrorSize, mirrorHeight) ;
 		
 		
-		float btnSize = g_fWidth / 4.0f ;
+		float btnSize = fWidth / 4.0f ;
 		float btnHeight = btnSize * fScaleRatio ;
 		
 		// The y offset uses the unscaled width, so when the ratio is above 1 the button extends
 		// past the bottom edge.
-		m_rNextButton = new Rect (g_fWidth - btnSize, g_fHeight - btnSize, btnSize, btnHeight) ;
+		m_rNextButton = new Rect (fWidth - btnSize, fHeight - btnSize, btnSize, btnHeight) ;
 		
-		m_rBackButton = new Rect (0.0f, g_fHeight - btnSize, btnSize, btnHeight) ;
+		m_rBackButton = new Rect (0.0f, fHeight - btnSize, btnSize, btnHeight) ;
 	}
 	
 	public override void doWindow(int windowID) {

@@ -137,11 +137,11 @@ public class HUDInGame : HUDBase {
 		
 		m_rTopZone = new Rect (0.0f, 0.0f, fTopCalqueWidth, fTopCalqueHeight);
 		
-		float btnHeight = fTopCalqueHeight;
-		float btnWidth = btnHeight * fScaleRatio ;
-		// Width and height are passed swapped, so the scale ratio stretches the button vertically;
-		// the negative y lets it spill above the top edge.
-		m_rPauseButton = new Rect (width - btnHeight * 0.65f, -btnWidth * 0.3f, btnHeight, btnWidth) ; 
+		float btnWidth = fTopCalqueHeight;
+		float btnHeight = btnWidth * fScaleRatio ;
+		// The button is as wide as the top zone is high, and the scale ratio stretches it
+		// vertically; the negative y lets it spill above the top edge.
+		m_rPauseButton = new Rect (width - btnWidth * 0.65f, -btnHeight * 0.3f, btnWidth, btnHeight) ; 
 		
 		
 		// Group 3
@@ -186,8 +186,7 @@ public class HUDInGame : HUDBase {
 		for (int i = 0;i < nCount ; ++ i)
 		{
 			GUI.BeginGroup(m_GoalsGroups[i]);
-			Texture2D obj = l.ObjectivesTexture[i];
-			GUI.DrawTexture(m_rIcon, obj);
+			GUI.DrawTexture(m_rIcon, l.ObjectivesTexture[i]);
 			Condition objective =LevelManager.CurrentLevel.Objectives[i];
 			int nCurrentObjScore = objective.CurrentScore;
 			int nTargetScore = objective.TargetScore; 
@@ -226,7 +225,7 @@ public class HUDInGame : HUDBase {
 			
 		// The GUI matrix is saved and restored so the wheel transform does not affect later GUI
 		// drawing.
-		Matrix4x4 temp = GUI.matrix ;
+		Matrix4x4 matBackup = GUI.matrix ;
 		
 		GUI.matrix = m_mWheelOffsetMatrix;
 		GUIUtility.RotateAroundPivot(m_fWheelAngle, m_vWheelPivot);
@@ -237,7 +236,7 @@ public class HUDInGame : HUDBase {
 		GUIUtility.RotateAroundPivot(-m_fWheelAngle, m_vWheelPivot);
 		GUI.DrawTexture(m_rWheelZoomFixed, m_tWheelFixed);
 		
-		GUI.matrix = temp ;
+		GUI.matrix = matBackup ;
 		
 		
 		// Angle and zoom change here, after drawing, so the new angle appears on the next frame.

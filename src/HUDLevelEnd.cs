@@ -239,8 +239,8 @@ public class HUDLevelEnd : HUDBase {
 		//prende tutte le colonne e mantiene l'ordine (colori(escluso MixColor) | oggetti | cross | multi | wall
 		int iIndex = 0;
 		foreach(Condition kCondition in GlobalVariables.levelManager.colors) {
-			// Parameter 5 is skipped, so the color list contributes fewer entries than it holds.
-			if(kCondition.ParameterList[0] == 5) //escluso mixcolor
+			// The multicolor row is skipped, so the color list contributes fewer entries than it holds.
+			if(kCondition.ParameterList[0] == (int)eColor.multicolor) //escluso mixcolor
 				continue;
 			m_Condition[iIndex++] = kCondition;
 		}
@@ -252,13 +252,12 @@ public class HUDLevelEnd : HUDBase {
 		}
 
 		//non si riesce a tenere conto delle crossing singole (coeff sarebbe -1), quindi si aggiungono tutte (sia type 0 che 1) in una sola
-		int iType = (int)eEventConditionType.ScoreCrossing;
 		int iParameter1 = 0;
 		int iParameter2 = 0;
 		List<int> iParameterList = new List<int> { -1 };
 		// This single aggregate condition uses -1 as its parameter, so updateScoring shows the
 		// "any crossing" icon for it.
-		Condition kAllTypeCrossings = new Condition((eEventConditionType)iType, iParameter1, iParameter2, iParameterList);
+		Condition kAllTypeCrossings = new Condition(eEventConditionType.ScoreCrossing, iParameter1, iParameter2, iParameterList);
 		foreach(Condition kCondition in GlobalVariables.levelManager.crossings) {
 			// The individual crossing scores are summed into the aggregate, so the row's
 			// coefficient is the total number of crossings.
@@ -390,12 +389,10 @@ public class HUDLevelEnd : HUDBase {
 			drawLabelWithBorder(m_rMultiplierLabel, "X");
 		}
 		if(m_bShowValue) {
-			string strAux = m_iCoeff.ToString();
-			drawLabelWithBorder(m_rCoeffLabel, strAux); 
+			drawLabelWithBorder(m_rCoeffLabel, m_iCoeff.ToString()); 
 		}
 		if(m_bShowPartial) {
-			string strAux = m_iPrintedScore.ToString();
-			drawLabelWithBorder(m_rValueLabel, strAux); 
+			drawLabelWithBorder(m_rValueLabel, m_iPrintedScore.ToString()); 
 		}
 		GUI.EndGroup();	
 		 
@@ -405,8 +402,7 @@ public class HUDLevelEnd : HUDBase {
 		GUI.Box(m_rScoreLabel, "Score", m_LabelBlueStyle);
 		// The displayed total includes the partial currently counting up, so it rises smoothly
 		// alongside the row value.
-		string iPrintedTotalScore = (m_iTotalScore + m_iPrintedScore).ToString();
-		drawLabelWithBorder( m_rScoreNumberLabel, iPrintedTotalScore);
+		drawLabelWithBorder( m_rScoreNumberLabel, (m_iTotalScore + m_iPrintedScore).ToString());
 
 		if(IsHighScore) {
             GUI.Box(m_rNewBestScoreIcon, string.Empty, m_oNewBestScoreIcon);

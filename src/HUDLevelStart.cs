@@ -205,7 +205,7 @@ public class HUDLevelStart : HUDBase {
             AudioManager oAudioManager = GlobalVariables.audioManager;
 			oAudioManager.playSound(eSoundsType.HUDClickButton, m_oHUDManager.audio);
             oAudioManager.StartCoroutine(oAudioManager.stopMusic(1f));
-			GlobalVariables.eventManager.setConditionScore(eEventConditionType.StartLevel, 1, new System.Collections.Generic.List<int>());
+			GlobalVariables.eventManager.setConditionScore(eEventConditionType.StartLevel, 1, new List<int>());
             GlobalVariables.levelManager.firstRay();
 		}
         

@@ -20,7 +20,7 @@ public class HUDMainMenu : HUDBase
     Rect m_rSound = new Rect();
     Rect m_rMusic = new Rect();
 
-    int m_iSettingsOffset;
+    int m_iSettingsSpeed;
     bool m_bSettingsOut;
     float m_fMaxSettingsY;
 
@@ -38,7 +38,7 @@ public class HUDMainMenu : HUDBase
     {
         m_eType = eHUDType.MainMenu;
 
-        m_iSettingsOffset = 0;
+        m_iSettingsSpeed = 0;
         m_bSettingsOut = false;
         // The settings drawer stops rising once the music button's top reaches 40% of the native
         // screen height.
@@ -106,33 +106,32 @@ public class HUDMainMenu : HUDBase
 
     public void initRectangles()
     {
-        float l_fn_ScreenlWidth = fNativeScreenWidth;
-        float l_fn_ScreenlHeight = fNativeScreenHeight;
+        float l_fScreenWidth = fNativeScreenWidth;
+        float l_fScreenHeight = fNativeScreenHeight;
         // This scales heights by the real aspect ratio against the native one, so buttons laid out
         // in native units keep their shape on other screens.
         float l_fRatio = fRealRatio / fNativeRatio;
 
         // The play button is two thirds of the screen width and sits against the right edge,
         // centred vertically.
-        float l_fButtonSize = l_fn_ScreenlWidth / 1.5f;
+        float l_fButtonSize = l_fScreenWidth / 1.5f;
         float l_fHeight = l_fButtonSize * l_fRatio;
 
         m_rPlayButton = new Rect(
-            l_fn_ScreenlWidth - l_fButtonSize,
-            l_fn_ScreenlHeight / 2 - l_fHeight / 2,
+            l_fScreenWidth - l_fButtonSize,
+            l_fScreenHeight / 2 - l_fHeight / 2,
             l_fButtonSize,
             l_fHeight
             );
 
         float l_fBarSize = fBasicButtonSize * 1.2f;
         float l_fBarHeight = l_fBarSize * l_fRatio;
-        float l_fReferenceBarHeight = l_fBarHeight;
 
-        m_rBottomGroup = new Rect(0, l_fn_ScreenlHeight - l_fReferenceBarHeight, l_fn_ScreenlWidth, l_fBarHeight);
+        m_rBottomGroup = new Rect(0, l_fScreenHeight - l_fBarHeight, l_fScreenWidth, l_fBarHeight);
 
         m_rSettingsButton   = new Rect(0,                           0, l_fBarSize, l_fBarHeight);
-        m_rHighScoresButton = new Rect(l_fn_ScreenlWidth/2 - l_fBarSize/2, 0, l_fBarSize, l_fBarHeight);
-        m_rExitButton       = new Rect(l_fn_ScreenlWidth - l_fBarSize, 0, l_fBarSize, l_fBarHeight);
+        m_rHighScoresButton = new Rect(l_fScreenWidth/2 - l_fBarSize/2, 0, l_fBarSize, l_fBarHeight);
+        m_rExitButton       = new Rect(l_fScreenWidth - l_fBarSize, 0, l_fBarSize, l_fBarHeight);
 
 
         float l_fSmallButtonSize = fBasicButtonSize;
@@ -141,12 +140,12 @@ public class HUDMainMenu : HUDBase
         // Rect is a struct, so each of the three buttons gets its own copy. All three start at the
         // top of the bottom bar and only separate as the drawer animates.
         m_rCredits = m_rSound = m_rMusic = new Rect(
-            (l_fReferenceBarHeight - l_fSmallButtonSize) / 2, 
-            l_fn_ScreenlHeight - l_fReferenceBarHeight, 
+            (l_fBarHeight - l_fSmallButtonSize) / 2, 
+            l_fScreenHeight - l_fBarHeight, 
             l_fSmallButtonSize, 
             l_fSmallButtonHeitgh);
 
-        m_rTitle = new Rect(0, l_fn_ScreenlHeight * 0.05f, l_fn_ScreenlWidth, l_fn_ScreenlWidth * (1f / 3f) * l_fRatio);
+        m_rTitle = new Rect(0, l_fScreenHeight * 0.05f, l_fScreenWidth, l_fScreenWidth * (1f / 3f) * l_fRatio);
     }
 
     public override void doWindow(int windowID)
@@ -226,20 +225,20 @@ public class HUDMainMenu : HUDBase
             // Motion is in native units per second, scaled by frame time. At -250 and about 60
             // fps, credits move about 4.2 per frame, sound 8.3 and music 12.5, so the three fan
             // out upward.
-            float l_fY = Time.deltaTime * m_iSettingsOffset;
+            float l_fY = Time.deltaTime * m_iSettingsSpeed;
             m_rMusic.y += l_fY * 3.0f;
             m_rSound.y += l_fY * 2.0f;
             m_rCredits.y += l_fY;
-            // Closing, with a positive offset, finishes when the slowest button, credits, is back
+            // Closing, with a positive speed, finishes when the slowest button, credits, is back
             // at the bar. Only then is the drawer hidden and no longer drawn.
-            if (m_iSettingsOffset > 0 && m_rCredits.y >= m_rBottomGroup.y)
+            if (m_iSettingsSpeed > 0 && m_rCredits.y >= m_rBottomGroup.y)
             {
                 m_bSettingsOut = false; 
-                m_iSettingsOffset = 0;
+                m_iSettingsSpeed = 0;
             }
-            else if (m_iSettingsOffset < 0 && m_rMusic.y <= m_fMaxSettingsY)
+            else if (m_iSettingsSpeed < 0 && m_rMusic.y <= m_fMaxSettingsY)
             {
-                m_iSettingsOffset = 0;
+                m_iSettingsSpeed = 0;
             }
         }
 
@@ -275,11 +274,11 @@ public class HUDMainMenu : HUDBase
         if (!m_bSettingsOut)
         {
             m_bSettingsOut = true;
-            m_iSettingsOffset = -250;
+            m_iSettingsSpeed = -250;
         }
         else
         {
-            m_iSettingsOffset = 250;
+            m_iSettingsSpeed = 250;
         }
 
 

@@ -105,35 +105,35 @@ public class HUDPause : HUDBase
 
     public void initRectangles()
     {
-        float l_fn_ScreenlWidth = fNativeScreenWidth;
-        float l_fn_ScreenlHeight = fNativeScreenHeight;
+        float l_fScreenWidth = fNativeScreenWidth;
+        float l_fScreenHeight = fNativeScreenHeight;
 
         float l_fRatio = fRealRatio / fNativeRatio;
 
         float l_fSmallSize = fBasicButtonSize;
         float l_fSmallHeight = l_fSmallSize * l_fRatio;
 
-        float l_fRealWidth = l_fn_ScreenlWidth * 0.8f;
+        float l_fRealWidth = l_fScreenWidth * 0.8f;
         // The score panel is 80% of the screen width and half as tall as it is wide, scaled by the
         // aspect ratio.
         float l_fRealHeight = l_fRealWidth * l_fRatio / 2;
 
-        m_rScoreGroup = new Rect(l_fn_ScreenlWidth / 2 - l_fRealWidth / 2, l_fn_ScreenlHeight * 0.3f, l_fRealWidth, l_fRealHeight);
+        m_rScoreGroup = new Rect(l_fScreenWidth / 2 - l_fRealWidth / 2, l_fScreenHeight * 0.3f, l_fRealWidth, l_fRealHeight);
         // The score text sits in the right half of the panel, starting 42.5% down. Its position is
         // relative to the score group.
         m_rScoreLabel = new Rect(l_fRealWidth * 1f / 2f, l_fRealHeight * 0.425f, l_fRealWidth / 2f, l_fRealHeight / 2f);
 
-        float l_fMiddleGroupWidth   = l_fn_ScreenlWidth * 0.6f;
+        float l_fMiddleGroupWidth   = l_fScreenWidth * 0.6f;
         float l_fMiddleGroupHeight  = l_fSmallHeight * 1.2f;
-        m_rMiddleGroup = new Rect(l_fn_ScreenlWidth / 2 - l_fMiddleGroupWidth / 2, l_fn_ScreenlHeight * 0.6f, l_fMiddleGroupWidth, l_fMiddleGroupHeight);
+        m_rMiddleGroup = new Rect(l_fScreenWidth / 2 - l_fMiddleGroupWidth / 2, l_fScreenHeight * 0.6f, l_fMiddleGroupWidth, l_fMiddleGroupHeight);
         // Both middle buttons are square in native units and pinned to opposite ends of a group
         // 60% of the screen wide. The group height is scaled by the ratio a second time here.
         m_rResetButton = new Rect(0, 0, l_fMiddleGroupHeight, l_fMiddleGroupHeight * l_fRatio);
         m_rSelectLevel = new Rect(l_fMiddleGroupWidth - l_fMiddleGroupHeight, 0, l_fMiddleGroupHeight, l_fMiddleGroupHeight * l_fRatio);
 
-        float l_fBottomGroupWidth   = l_fn_ScreenlWidth;
+        float l_fBottomGroupWidth   = l_fScreenWidth;
         float l_fBottomGroupHeight  = l_fSmallHeight;
-        m_rBottomGroup = new Rect(0, l_fn_ScreenlHeight - l_fBottomGroupHeight, l_fBottomGroupWidth, l_fBottomGroupHeight);
+        m_rBottomGroup = new Rect(0, l_fScreenHeight - l_fBottomGroupHeight, l_fBottomGroupWidth, l_fBottomGroupHeight);
         m_rSoundButton = new Rect(0, 0, l_fSmallSize, l_fSmallHeight);
         m_rMusicButton = new Rect(l_fSmallSize, 0, l_fSmallSize, l_fSmallHeight);
         m_rGlossaryButton = new Rect(2*l_fSmallSize, 0, l_fSmallSize, l_fSmallHeight);
@@ -143,7 +143,7 @@ public class HUDPause : HUDBase
 
         // The exit button hangs a quarter of its width past the right edge and 15% of its height
         // above the top.
-        m_rExitButton = new Rect(l_fn_ScreenlWidth - l_fSmallSize*0.75f, -l_fSmallHeight * 0.15f, l_fSmallSize, l_fSmallHeight);
+        m_rExitButton = new Rect(l_fScreenWidth - l_fSmallSize*0.75f, -l_fSmallHeight * 0.15f, l_fSmallSize, l_fSmallHeight);
     }
 
     public override void doWindow(int windowID)

@@ -76,26 +76,26 @@ public class HUDSelectLevel : HUDBase {
 
     public void initRectangles()
     {
-        float    l_fn_ScreenlWidth          = fNativeScreenWidth;
-        float    l_fn_ScreenlHeight         = fNativeScreenHeight;
+        float    l_fScreenWidth             = fNativeScreenWidth;
+        float    l_fScreenHeight            = fNativeScreenHeight;
 
-        float    l_fRealRatio               = fRealRatio/fNativeRatio;
+        float    l_fRatio                   = fRealRatio/fNativeRatio;
 
         // Three columns at 28% use 84% of the width, and the remaining 16% is split into equal
         // side margins. For example, at a width of 480 each cell is 134.4 and the left margin is
         // 38.4.
-        float    l_fLevelGroupWidth         = l_fn_ScreenlWidth * 0.28f;
-        float    l_fLevelGroupHeight        = l_fLevelGroupWidth * l_fRealRatio;
-        float    l_fBottomZoneHeight        = l_fn_ScreenlHeight / 7;
+        float    l_fLevelGroupWidth         = l_fScreenWidth * 0.28f;
+        float    l_fLevelGroupHeight        = l_fLevelGroupWidth * l_fRatio;
+        float    l_fBottomZoneHeight        = l_fScreenHeight / 7;
 
         // The grid is fixed at 12 cells in 4 rows of 3. doWindow reads level i for every cell, so
         // the package needs at least 12 levels.
         m_arLevelGroups = new Rect[12];
 
-        float    l_fMaxWidth                = l_fn_ScreenlWidth - 3 * l_fLevelGroupWidth;
+        float    l_fMaxWidth                = l_fScreenWidth - 3 * l_fLevelGroupWidth;
         // The vertical space left after four rows and the bottom zone is halved to centre the
         // grid. This goes negative if four rows do not fit.
-        float    l_fMaxHeight               = l_fn_ScreenlHeight - l_fBottomZoneHeight - 4 * l_fLevelGroupHeight;
+        float    l_fMaxHeight               = l_fScreenHeight - l_fBottomZoneHeight - 4 * l_fLevelGroupHeight;
 
         int      l_iLevelIndex              = 0 ;
 
@@ -110,7 +110,7 @@ public class HUDSelectLevel : HUDBase {
         m_rLevelButton = new Rect(0, 0, l_fLevelGroupWidth, l_fLevelGroupHeight);
 
         float    l_fBadgeSize               = l_fLevelGroupWidth * 0.3f;
-        float    l_fBadgeSizeHeight         = l_fBadgeSize * l_fRealRatio;
+        float    l_fBadgeSizeHeight         = l_fBadgeSize * l_fRatio;
         m_rBadge1 = new Rect(0, 0, l_fBadgeSize, l_fBadgeSizeHeight);
         // Badges step down by 75% of the badge width, so they stack down the cell's left side and
         // may overlap when the ratio exceeds 0.75.
@@ -118,18 +118,18 @@ public class HUDSelectLevel : HUDBase {
         m_rBadge3 = new Rect(0, 2 * l_fBadgeSize * 0.75f, l_fBadgeSize, l_fBadgeSizeHeight);
 
         float l_fButtonSize = fBasicButtonSize*1.3f;
-        float l_fButtonHeight = l_fButtonSize * l_fRealRatio;
+        float l_fButtonHeight = l_fButtonSize * l_fRatio;
         // The back button hangs a quarter of its width off the left edge and a quarter of its
         // height below the bottom.
-        m_rBackButton = new Rect(-l_fButtonSize * 0.25f, l_fn_ScreenlHeight - l_fButtonHeight * 0.75f, l_fButtonSize, l_fButtonHeight);
-        m_rBottomZone = new Rect(0, l_fn_ScreenlHeight - l_fBottomZoneHeight, l_fn_ScreenlWidth, l_fBottomZoneHeight);
+        m_rBackButton = new Rect(-l_fButtonSize * 0.25f, l_fScreenHeight - l_fButtonHeight * 0.75f, l_fButtonSize, l_fButtonHeight);
+        m_rBottomZone = new Rect(0, l_fScreenHeight - l_fBottomZoneHeight, l_fScreenWidth, l_fBottomZoneHeight);
 
         float l_fRealBadgeSize = l_fBadgeSize*1.5f;
-        float l_fRealBadgeSizeHeight = l_fRealBadgeSize*l_fRealRatio;
+        float l_fRealBadgeSizeHeight = l_fRealBadgeSize*l_fRatio;
         // This is relative to the bottom zone group: right-aligned and vertically centred in it.
-        m_rBadgeBox = new Rect(l_fn_ScreenlWidth - l_fRealBadgeSize, l_fBottomZoneHeight/2 - l_fRealBadgeSizeHeight/2, l_fRealBadgeSize, l_fRealBadgeSizeHeight);
+        m_rBadgeBox = new Rect(l_fScreenWidth - l_fRealBadgeSize, l_fBottomZoneHeight/2 - l_fRealBadgeSizeHeight/2, l_fRealBadgeSize, l_fRealBadgeSizeHeight);
 
-        float l_fWidth = l_fn_ScreenlWidth - l_fRealBadgeSize;
+        float l_fWidth = l_fScreenWidth - l_fRealBadgeSize;
         float l_fHeight = l_fBottomZoneHeight;
         m_rPackLabel = new Rect(0, 0, l_fWidth, l_fHeight);
     }

@@ -84,7 +84,7 @@ public class HUDSelectPack : HUDBase {
 		
 		for (int i=0; i<GlobalVariables.gameManager.Packages.Count; ++i)
 		{
-			Package p = GlobalVariables.gameManager.Packages[i] as Package;
+			Package p = GlobalVariables.gameManager.Packages[i];
 			m_iBadgesNumber += p.getBadgesNumber();
 		}
 	}
@@ -119,20 +119,19 @@ public class HUDSelectPack : HUDBase {
 		float screen_height = fNativeScreenHeight;
 		float ratio = fRealRatio / fNativeRatio;
 		
-		float nativeWheelSize = m_fWheelSize;
 		
-		m_rWheelBase = new Rect(0.0f, 0.0f, nativeWheelSize, nativeWheelSize);
+		m_rWheelBase = new Rect(0.0f, 0.0f, m_fWheelSize, m_fWheelSize);
 		m_arWheelLabels = new Rect[GlobalVariables.gameManager.Packages.Count];
 		
 		// Only the first label rect is filled; every pack reuses it and is placed by rotating the
 		// GUI around the pivot.
-		m_arWheelLabels[0] = new Rect(m_rWheelBase.x + .55f*nativeWheelSize, 
-		                              m_rWheelBase.y + .55f*nativeWheelSize,
-		                              nativeWheelSize/5f, nativeWheelSize/5f);
+		m_arWheelLabels[0] = new Rect(m_rWheelBase.x + .55f*m_fWheelSize, 
+		                              m_rWheelBase.y + .55f*m_fWheelSize,
+		                              m_fWheelSize/5f, m_fWheelSize/5f);
 		
-		m_rLock = new Rect(m_rWheelBase.x + .6f*nativeWheelSize, 
-		                   m_rWheelBase.y + .58f*nativeWheelSize,
-		                   nativeWheelSize/5f, nativeWheelSize/5f);
+		m_rLock = new Rect(m_rWheelBase.x + .6f*m_fWheelSize, 
+		                   m_rWheelBase.y + .58f*m_fWheelSize,
+		                   m_fWheelSize/5f, m_fWheelSize/5f);
 		
 		// l'endroit où on affiche le score
 		m_rScoreGroup = new Rect(0.0f, screen_height - screen_height/7f, screen_width, screen_height/7f);
@@ -184,7 +183,7 @@ public class HUDSelectPack : HUDBase {
 				GlobalVariables.audioManager.playSound(eSoundsType.HUDClickButton, m_oHUDManager.audio);
 				
 				GameManager gm = GlobalVariables.gameManager;
-				Package p = gm.Packages[iSelectedPackageIndex] as Package;
+				Package p = gm.Packages[iSelectedPackageIndex];
 				gm.SelectedPackage = p;
 				GlobalVariables.HUDManager.CurrentHUDDisplayed = eHUDType.SelectLevel;
 			}
@@ -228,7 +227,7 @@ public class HUDSelectPack : HUDBase {
 			if (Mathf.Abs(m_fRotatingAngle) > .2f) {
 				m_bCanSelect = false;
 			}
-		} else if(!((HUDManager)m_oHUDManager).PlayerInteractingWithHUD &&
+		} else if(!m_oHUDManager.PlayerInteractingWithHUD &&
 			      (Mathf.Abs(fTargetAngleAfterRelease - m_fWheelAngle) > .1)) {
 			m_fWheelAngle = Mathf.LerpAngle(m_fWheelAngle, fTargetAngleAfterRelease, Time.deltaTime);
 		}
