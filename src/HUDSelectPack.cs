@@ -119,7 +119,6 @@ public class HUDSelectPack : HUDBase {
 		float screen_height = fNativeScreenHeight;
 		float ratio = fRealRatio / fNativeRatio;
 		
-		
 		m_rWheelBase = new Rect(0.0f, 0.0f, m_fWheelSize, m_fWheelSize);
 		m_arWheelLabels = new Rect[GlobalVariables.gameManager.Packages.Count];
 		
